@@ -1,0 +1,110 @@
+using System;
+
+using Assets.Source.DataControl.CarsData;
+using Assets.Source.DataControl.CarsData.Components;
+using Assets.Source.Vehicles.Components;
+using Assets.Source.GarageSystem.Components;
+using TrafficRacerUtility;
+
+namespace Assets.Source.DataControl.Components {
+    [Serializable]
+    public class CarsDataObject {
+        public VehicleCreatorModule vehicleCreationModule;
+        private CarSpecifications[] carsSpecifications;
+        private WheelSpecifications[] wheelsSpecifications;
+        private PaintSpecifications[] paintsSpecification;
+
+        public CarsDataObject(CarDataSlot[] carsDataSlots, WheelDataSlot[] wheelsDataSlots, PaintDataSlot[] paintsDataSlots, VehicleCreatorModule vehicleCreationModule) {
+            // Car stats are clamped while building, so values outside their range are corrected
+            // when saving.
+            carsSpecifications      = createCarsSpecifications(carsDataSlots);
+            wheelsSpecifications    = createWheelsSpecifications(wheelsDataSlots);
+            paintsSpecification     = createPaintsSpecifications(paintsDataSlots);
+            this.vehicleCreationModule = vehicleCreationModule;
+        }
+
+        //cars data specification
+        private CarSpecifications[] createCarsSpecifications(CarDataSlot[] carsDataSlots) {
+            int carDataSlotsCount       = carsDataSlots.Length;
+            var carsSpecificationsArr  = new CarSpecifications[carDataSlotsCount];
+
+            for (int i = 0; i < carDataSlotsCount; i++) {
+                //calculate car specifications according to default values and current values
+                CarSpecifications carsDataObj = new CarSpecifications(
+                    carsDataSlots[i].carData.speedDefaultVal,
+                    carsDataSlots[i].carData.speedLimitVal,
+                    carsDataSlots[i].carSpecs.speed,
+                    carsDataSlots[i].carData.handlingDefaultVal,
+                    carsDataSlots[i].carData.handlingLimitVal,
+                    carsDataSlots[i].carSpecs.handling,
+                    carsDataSlots[i].carData.brakingDefaultVal,
+                    carsDataSlots[i].carData.brakingLimitVal,
+                    carsDataSlots[i].carSpecs.braking,
+                    carsDataSlots[i].carSpecs.isUnlocked,
+                    carsDataSlots[i].carData.price,
+                    carsDataSlots[i].carData.diaprice
+                    );
+
+                carsSpecificationsArr[i]    = carsDataObj;
+            }
+            return carsSpecificationsArr;
+        }
+
+        public void recreateCarsDataSlots(ref CarDataSlot[] carsDataSlotsRef) {
+            //bind changes to car data slots
+            for (byte i = 0; i < carsSpecifications.Length; i++) {
+                carsDataSlotsRef[i].carSpecs = carsSpecifications[i];
+            }
+        }
+
+        //wheels data specification
+        private WheelSpecifications[] createWheelsSpecifications(WheelDataSlot[] wheelsDataSlots) {
+            int wheelDataSlotsCount          = wheelsDataSlots.Length;
+            var wheelsSpecificationsArr      = new WheelSpecifications[wheelDataSlotsCount];
+
+            //create bool map of wheels specs
+            for (int i = 0; i < wheelDataSlotsCount; i++) {
+                WheelSpecifications wheelsDataObj = new WheelSpecifications(
+                    wheelsDataSlots[i].wheelSpecs.isUnlocked
+                    );
+
+                wheelsSpecificationsArr[i]      = wheelsDataObj;
+            }
+            return wheelsSpecificationsArr;
+        }
+
+        /// <summary>
+        /// Unlike the car version this walks the scene array, so a scene with more wheels than were
+        /// saved throws.
+        /// </summary>
+        public void recreateWheelsDataSlots(ref WheelDataSlot[] wheelsDataSlotsRef) {
+            for (byte i = 0; i < wheelsDataSlotsRef.Length; i++) {
+                wheelsDataSlotsRef[i].wheelSpecs = wheelsSpecifications[i];
+            }
+        }
+
+        //paints data specification
+        private PaintSpecifications[] createPaintsSpecifications(PaintDataSlot[] paintsDataSlots) {
+            int paintDataSlotsCount         = paintsDataSlots.Length;
+            var paintsSpecificationsArr     = new PaintSpecifications[paintDataSlotsCount];
+
+            for(int i = 0; i < paintDataSlotsCount; i++) {
+                PaintSpecifications paintsDataObj = new PaintSpecifications(
+                    paintsDataSlots[i].paintSpecs.isUnlocked
+                    );
+
+                paintsSpecificationsArr[i]      = paintsDataObj;
+            }
+            return paintsSpecificationsArr;
+        }
+
+        /// <summary>
+        /// Walks the scene array as well, so adding paint slots after a save makes this load fail.
+        /// </summary>
+        public void recreatePaintsDataSlots(ref PaintDataSlot[] paintsDataSlotsRef) {
+            for(byte i = 0; i < paintsDataSlotsRef.Length; i++) {
+                paintsDataSlotsRef[i].paintSpecs = paintsSpecification[i];
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using UnityEngine;
+using Assets.Source.Game.Race;
+
+namespace Assets.Source.Game.Components
+{
+    public class HighSpeedTracker
+    {
+        float _highSpeedScore;
+        float _scoreIncrementValue;
+        float _highSpeedTime;
+
+        public HighSpeedTracker()
+        {
+            resetTracker();
+            _scoreIncrementValue = 10;
+        }
+
+        public void updateHighSpeedTracker()
+        {
+            if (RaceMaster.instance.IsGameOn && RaceMaster.instance.playerCarReference != null)
+            {
+                // Score grows with time at any speed: 10 per second times the multiplier. For
+                // example, multiplier 2 over 3 s gives 60.
+                _highSpeedScore += _scoreIncrementValue * Time.deltaTime * RaceMaster.instance.highspeedscoremultiplier;
+
+                // Time at 40 or above is counted apart from the score.
+                if (RaceMaster.instance.playerCarReference.RealDrivingSpeed >= 40f)
+                    _highSpeedTime += Time.deltaTime;
+            }
+        }
+
+        public int getHighSpeedScore()
+        {
+            return Mathf.RoundToInt(_highSpeedScore);
+        }
+
+        public float getHighSpeedTime()
+        {
+            return (float)System.Math.Round(_highSpeedTime, 1);
+        }
+
+        /// <summary>
+        /// Only the score is cleared; accumulated high-speed time is kept.
+        /// </summary>
+        public void resetTracker()
+        {
+            _highSpeedScore = 0.0f;
+        }
+    }
+
+}

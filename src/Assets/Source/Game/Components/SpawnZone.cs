@@ -1,0 +1,42 @@
+using UnityEngine;
+using Assets.Source.Utilities;
+
+namespace Assets.Source.Game.Components
+{
+    /// <summary>
+    /// Marks whether a spawn spot is occupied, rechecked every frame.
+    /// </summary>
+    public class SpawnZone : CustomMono
+    {
+        [SerializeField]
+        bool _isBusy;
+
+        public bool IsBusy { get { return _isBusy; } private set { _isBusy = value; } }
+       
+        public void Awake()
+        {
+            initializeCustomMono();
+        }
+
+        public void Start()
+        {
+            cGameObject.layer = 15;
+        }
+
+        public void Update()
+        {
+            // Busy when any collider on layer 13 lies within 10 units of the centre.
+            IsBusy = Physics.CheckSphere(cTransform.position, 10.0f, 1 << 13);
+        }
+
+        public void OnDrawGizmos()
+        {
+            if (cTransform != null)
+            {
+                // Red means busy; the sphere radius matches the 10-unit check.
+                Gizmos.color = IsBusy ? Color.red : Color.green;
+                Gizmos.DrawWireSphere(cTransform.position, 10f);
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Assets.Source.Game.Components
+{
+	//- DELEGATES
+
+	public delegate void onEnableTrigger();
+}

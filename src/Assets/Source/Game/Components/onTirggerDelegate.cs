@@ -1,0 +1,5 @@
+namespace Assets.Source.Game.Components
+{
+	//- DELEGATES
+	public delegate void onTrigger();
+}

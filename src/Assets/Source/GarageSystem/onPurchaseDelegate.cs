@@ -1,0 +1,7 @@
+namespace Assets.Source.GarageSystem
+{
+	//- DELEGATES
+
+
+	public delegate void onPurchase(int cash, int dia);
+}

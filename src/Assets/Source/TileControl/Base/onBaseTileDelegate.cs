@@ -1,0 +1,4 @@
+namespace Assets.Source.TileControl.Base
+{
+	public delegate void onTile(object val);
+}

@@ -1,0 +1,6 @@
+namespace Assets.Source.UI.Base
+{
+	//- DELEGATES
+	
+	public delegate void onButtonExt (object[] datas);
+}

@@ -1,0 +1,4 @@
+namespace Assets.Source.UI
+{
+	public delegate void onPurchase(object[] args);
+}
