@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using System;
-using MiniJSON;
 
 /// <summary>
 /// Wrapper over GameAnalytics design events. Event IDs are colon-separated progression steps.

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Assets.Source.Game.GarageObjects;
 using UnityEngine.UI;
 using Assets.Source.Game.Race;
-using Assets.Source.Game.Race.Support;
 using DG.Tweening;
 using I2.Loc;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using LGSettings;
 
 public static class GameData {
 	/// <summary>

@@ -1162,8 +1162,7 @@ namespace Assets.Source.GarageSystem
 
             // Subscriptions for resetting selections after Garage UI events:
             PaintPanel.onEnable += resetSelections;
-            WheelsPanel.onEnable += resetSelections;
-            UpgradesPanel.onEnable += resetSelections;
+            WheelPanelNew.onEnable += resetSelections;
 
             UpgradePanelNew.onEnable += resetSelections;
         }
@@ -1182,8 +1181,7 @@ namespace Assets.Source.GarageSystem
 
             // Subscriptions for resetting selections after Garage UI events:
             PaintPanel.onEnable -= resetSelections;
-            WheelsPanel.onEnable -= resetSelections;
-            UpgradesPanel.onEnable -= resetSelections;
+            WheelPanelNew.onEnable -= resetSelections;
 
             UpgradePanelNew.onEnable -= resetSelections;
         }

@@ -22,6 +22,15 @@ namespace Assets.Source.GarageSystem {
 
         // ########## CREATION SECTION
 
+        public void synchronizeCarSpecs(byte carIndex, ref CarSpecifications specs, ref PermanentCarData data) {
+            ushort speed = carsSlotObjects[carIndex].carSpecs.speed;
+            ushort handling = carsSlotObjects[carIndex].carSpecs.handling;
+            ushort braking = carsSlotObjects[carIndex].carSpecs.braking;
+            bool isUnlocked = carsSlotObjects[carIndex].carSpecs.isUnlocked;
+            data = carsSlotObjects[carIndex].carData;
+            specs = new CarSpecifications(speed, handling, braking, isUnlocked);
+        }
+
         public void synchronizeWheels(byte wheelsIndex, ref WheelSpecifications specs, ref uint price) {
             bool isUnlocked = wheelSlotObjects[wheelsIndex].wheelSpecs.isUnlocked;
             price = wheelSlotObjects[wheelsIndex].wheelprice;

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Source.DataControl.Base;
-using Assets.Source.Main;
 using Assets.Source.TileControl.Base;
 
 namespace Assets.Source.DataControl.GameData {

@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 
 using Assets.Source.DataControl.Master;
-using Assets.Source.Garage;
 using Assets.Source.DataControl.Base;
 
 namespace Assets.Source.DataControl.Master {

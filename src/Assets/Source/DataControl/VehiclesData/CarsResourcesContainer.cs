@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using Assets.Source.DataControl.Base;
 using Assets.Source.DataControl.CarsData;
 using Assets.Source.DataControl.CarsData.Components;
-using Assets.Source.Garage;
 using Assets.Source.GarageSystem.Components;
 using Assets.Source.DataControl.Components;
 using TrafficRacerUtility;

@@ -3,10 +3,7 @@ using Assets.Source.DataControl.Traffic;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.Game.Race;
 using Assets.Source.Vehicles.TrafficCars;
-using Assets.Source.Game.Waypoints;
 using Assets.Source.Vehicles.Components;
-using Vehicles.Car.Components;
-using Vehicles.Car;
 using Assets.Source.Game.Components.Base;
 
 namespace Assets.Source.Game.Components
@@ -20,12 +17,12 @@ namespace Assets.Source.Game.Components
         }
 
         /// <summary>
-        /// Both FFA_CLASSIC and TWO_WAYS give FORWARD. Other game types keep the serialized
+        /// Both ONE_WAY and TWO_WAYS give FORWARD. Other game types keep the serialized
         /// direction.
         /// </summary>
         public void Start()
         {
-            if (GameDataContainer.instance.GameType == GameDataContainer.GAME_TYPE.FFA_CLASSIC ||
+            if (GameDataContainer.instance.GameType == GameDataContainer.GAME_TYPE.ONE_WAY ||
                 GameDataContainer.instance.GameType == GameDataContainer.GAME_TYPE.TWO_WAYS)
             {
                 direction = DIRECTION.FORWARD;

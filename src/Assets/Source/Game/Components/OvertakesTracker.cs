@@ -3,7 +3,6 @@ using Assets.Source.Game.Race;
 using Assets.Source.UI.Components;
 using Assets.Source.Vehicles.Components;
 using Assets.Source.Utilities;
-using Vehicles.Car;
 
 namespace Assets.Source.Game.Components
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Assets.Source.Vehicles.Base;
 using System.Linq;
-using Assets.Source.Game.Scene;
 using Assets.Source.Utilities;
 using Assets.Source.Vehicles.TrafficCars;
 using Assets.Source.DataControl.Traffic;

@@ -3,7 +3,6 @@ using UnityEngine;
 using Assets.Source.Utilities;
 using Assets.Source.UI;
 using Assets.Source.Containers;
-using Assets.Source.DataControl.Audio;
 using Assets.Source.UI.Master;
 
 namespace Assets.Source.Game.Scenes

@@ -1,4 +1,3 @@
-using RotaryHeart.Lib.SerializableDictionary;
 using Assets.Source.Vehicles.Components;
 using System.Collections.Generic;
 using Assets.Source.Utilities;

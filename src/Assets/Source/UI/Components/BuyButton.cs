@@ -149,13 +149,13 @@ namespace Assets.Source.UI.Components
         {
             unsubscribe();
             PaintPanel.onActive += receivePanelType;
-            WheelsPanel.onActive += receivePanelType;
+            WheelPanelNew.onActive += receivePanelType;
         }
 
         public void unsubscribe()
         {
             PaintPanel.onActive -= receivePanelType;
-            WheelsPanel.onActive -= receivePanelType;
+            WheelPanelNew.onActive -= receivePanelType;
         }
     }
 }

@@ -1,6 +1,5 @@
 using Assets.Source.Game.Race;
 using Assets.Source.Utilities;
-using Assets.Source.Utilities.Save;
 using Assets.Source.Vehicles.Base;
 using DG.Tweening;
 using I2.Loc;

@@ -1,4 +1,3 @@
-using Assets.Source.DataControl.GameCommentatorsData;
 using Assets.Source.Utilities;
 using UnityEngine;
 

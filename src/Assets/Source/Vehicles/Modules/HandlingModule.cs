@@ -6,7 +6,6 @@ using Assets.Source.Vehicles.Components;
 using Assets.Source.InputControl.Base;
 
 using Assets.Source.DataControl.GameData;
-using Assets.Source.DataControl.GameData.GameProfile;
 
 using Assets.Source.Game.Race;
 using TrafficRacerUtility;

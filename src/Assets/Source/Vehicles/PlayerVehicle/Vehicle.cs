@@ -7,7 +7,6 @@ using Assets.Source.InputControl;
 
 using Assets.Source.Game.Race;
 
-using Assets.Source.DataControl.GameData.GameProfile;
 
 
 namespace Assets.Source.Vehicles.PlayerVehicle

@@ -1,0 +1,6 @@
+namespace Assets.Source.UI.Master
+{
+    //- DELEGATES
+
+    public delegate void onCar(object val);
+}

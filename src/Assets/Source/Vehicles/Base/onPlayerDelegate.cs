@@ -1,0 +1,6 @@
+namespace Assets.Source.Vehicles.Base
+{
+    //- DELEGATES
+
+    public delegate void onPlayer(object val);
+}

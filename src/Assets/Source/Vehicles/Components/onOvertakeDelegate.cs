@@ -1,0 +1,6 @@
+namespace Assets.Source.Vehicles.Components
+{
+    //- DELEGATES
+
+    public delegate void onOvertake();
+}

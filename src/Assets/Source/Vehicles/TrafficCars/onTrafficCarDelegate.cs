@@ -1,0 +1,6 @@
+namespace Assets.Source.Vehicles.TrafficCars
+{
+    //- DELEGATES
+
+    public delegate void onTrafficCar();
+}
