@@ -1,10 +1,15 @@
-// The program that plays the engine's part: for now it only starts and stops.
+// The program that plays the engine's part: `dotnet run --project host [commands-file]`.
 using System;
+using System.IO;
 
 namespace Host {
     public static class Program {
         public static int Main(string[] args) {
-            Console.WriteLine("The game's scenes are not built yet.");
+            TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+            Game game = new Game(Console.Out);
+            string line;
+            while (!game.Quit && (line = input.ReadLine()) != null) game.Run(line);
+            UnityEngine.EngineHost.Shutdown();
             return 0;
         }
     }

@@ -42,6 +42,11 @@ namespace UnityEngine {
             Time.Reset(); Input.Reset(); PlayerPrefs.Reload();
         }
 
+        // What the engine does when the application quits: every object is disabled and destroyed.
+        public static void Shutdown() {
+            foreach (GameObject go in liveObjects.Where(g => g.transform.parent == null).ToList()) DestroyNow(go);
+        }
+
         public static void RegisterScene(string name, Action build) => sceneBuilders[name] = build;
         public static string ActiveScene => activeScene;
 
@@ -299,13 +304,18 @@ namespace UnityEngine {
 
     public class AsyncOperation : YieldInstruction {
         internal string sceneName;
+        float loaded;
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
+        // The scene loads in the background, so it moves on while the game polls it as well as each frame.
+        public float progress {
+            get { if (!isDone && loaded < 0.9f) loaded = Mathf.Min(0.9f, loaded + 0.01f); return loaded; }
+            internal set { loaded = value; }
+        }
         public bool allowSceneActivation { get; set; } = true;
 
         // Loading takes a few frames; activation waits at 0.9 while it is not allowed.
         internal void Tick() {
-            if (progress < 0.9f) { progress = Mathf.Min(0.9f, progress + 0.3f); return; }
+            if (loaded < 0.9f) { loaded = Mathf.Min(0.9f, loaded + 0.1f); return; }
             if (!allowSceneActivation) return;
             EngineHost.asyncLoads.Remove(this);
             EngineHost.LoadScene(sceneName);

@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using Assets.Source.DataControl.Profile;
+using Assets.Source.DataControl.VehiclesData;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+    public class StartTests {
+        [Fact]
+        public void FirstStartResetsTheDataAndTheLoadingBarLeadsToTheGarage() {
+            using GameRun run = new GameRun();
+            string early = run.Do("wait 1\nshow");
+            Assert.Contains("[scene start]", early);
+            Assert.Matches(@"Canvas/LoadingScreen/ProgressLabel: [1-9][0-9]?%", early);
+            string later = run.Do("wait 7\nshow");
+            Assert.Contains("[scene garage]", later);
+            Assert.Contains("cash 250, diamonds 3", later);
+            Assert.True(File.Exists(Path.Combine(run.dataDir, "CarsData.dat")));
+            var cars = CarsResourcesContainer.instance;
+            Assert.Equal(new[] { true, false, false, false }, cars.carsDataSlots.Select(c => c.carSpecs.isUnlocked));
+            Assert.True(cars.wheelsDataSlots[0].wheelSpecs.isUnlocked && !cars.wheelsDataSlots[1].wheelSpecs.isUnlocked);
+            Assert.True(cars.paintDataSlots[0].paintSpecs.isUnlocked && !cars.paintDataSlots[1].paintSpecs.isUnlocked);
+        }
+
+        [Fact]
+        public void ProgressIsKeptAcrossARestart() {
+            using GameRun first = GameRun.InGarage();
+            ProfileDataContainer.instance.addUserCash(1000);
+            ProfileDataContainer.instance.setHighestScoreOneWay(4200);
+            CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.isUnlocked = true;
+            first.Quit();
+
+            using GameRun second = GameRun.InGarage(first.dataDir);
+            Assert.Contains("cash 1250, diamonds 3", second.Do("show"));
+            Assert.Equal(4200, ProfileDataContainer.instance.highestScoreOneWay);
+            Assert.True(CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.isUnlocked);
+        }
+
+        [Fact]
+        public void CommandsReportWhatTheyCannotDo() {
+            using GameRun run = GameRun.InGarage();
+            Assert.Contains("unknown command: fly", run.Do("fly"));
+            Assert.Contains("no active object named Nowhere", run.Do("tap Nowhere"));
+            run.Do("tilt 0.5");
+            Assert.Equal(0.5f, Input.acceleration.x);
+        }
+    }
+}
