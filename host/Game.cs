@@ -22,6 +22,7 @@ namespace Host {
             EngineHost.RegisterScene("start", StartScene.Build);
             EngineHost.RegisterScene("garage", GarageScene.Build);
             EngineHost.RegisterScene("menu", GarageScene.Build);
+            EngineHost.RegisterScene("race", RaceScene.Build);
             EngineHost.LoadScene("start");
         }
 
