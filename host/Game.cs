@@ -63,9 +63,18 @@ namespace Host {
                 case "swipe": Swipe(Num(1), Num(2)); return true;
                 case "show": Show(); return true;
                 case "quit": EngineHost.quitRequested = true; return true;
+                // Until the garage's mode and location panels start races: race [ONE_WAY|TWO_WAYS] [WORLD_A|WORLD_B].
+                case "race": StartRace(w.Length > 1 ? w[1] : "ONE_WAY", w.Length > 2 ? w[2] : "WORLD_A"); return true;
             }
             output.WriteLine("unknown command: " + line);
             return false;
+        }
+
+        void StartRace(string gameType, string world) {
+            GameAssets.game.gameType = (Assets.Source.DataControl.GameData.GameDataContainer.GAME_TYPE)Enum.Parse(typeof(Assets.Source.DataControl.GameData.GameDataContainer.GAME_TYPE), gameType, true);
+            GameAssets.game.worldType = (Assets.Source.DataControl.GameData.GameDataContainer.WORLD_TYPE)Enum.Parse(typeof(Assets.Source.DataControl.GameData.GameDataContainer.WORLD_TYPE), world, true);
+            UnityEngine.SceneManagement.SceneManager.LoadScene("race");
+            Frame();
         }
 
         GameObject Find(string name) =>

@@ -104,7 +104,7 @@ namespace Host {
         // A garage car: its body renderer under a parts parent, four wheel anchors, stop lights and a collider.
         static GarageCar CarPrefab(string name) {
             GameObject root = Obj(name);
-            Add<BoxCollider>(root, c => c.size = new Vector3(1.8f, 1.4f, 4.2f));
+            Add<BoxCollider>(root, c => { c.center = new Vector3(0, 0.7f, 0); c.size = new Vector3(1.8f, 1.4f, 4.2f); });
             Transform parts = Obj("Parts", root.transform).transform;
             MeshRenderer body = Add<MeshRenderer>(Obj("Body", parts));
             GameObject stopLights = Obj("StopLights", parts, false);

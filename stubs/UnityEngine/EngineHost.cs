@@ -204,11 +204,13 @@ namespace UnityEngine {
         // One frame: time, Start, physics, Update, coroutines and Invoke, tweens, LateUpdate, end of frame.
         public static void Step() {
             Time.Advance(FrameTime);
-            foreach (MonoBehaviour mb in Behaviours().Where(b => !b.started).ToList()) {
-                if (mb.destroyed || !mb.isActiveAndEnabled || mb.started) continue;
-                mb.started = true;
-                Call(mb, "Start", null);
-            }
+            // Behaviours added while Start runs get their own Start in the same frame, before any Update.
+            for (List<MonoBehaviour> pending; (pending = Behaviours().Where(b => !b.started && !b.destroyed && b.isActiveAndEnabled).ToList()).Count > 0; )
+                foreach (MonoBehaviour mb in pending) {
+                    if (mb.destroyed || !mb.isActiveAndEnabled || mb.started) continue;
+                    mb.started = true;
+                    Call(mb, "Start", null);
+                }
             Physics.Simulate();
             foreach (MonoBehaviour mb in Behaviours().ToList())
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) Call(mb, "Update", null);

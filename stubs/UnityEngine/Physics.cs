@@ -55,6 +55,18 @@ namespace UnityEngine {
 
     public static class Physics {
         static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
+        static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
+
+        // The project's layer collision matrix: pairs of layers whose colliders never meet.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
+            var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+            if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
+        }
+
+        static bool LayersMeet(Collider a, Collider b) {
+            int la = a.gameObject.layer, lb = b.gameObject.layer;
+            return !ignoredLayers.Contains((Math.Min(la, lb), Math.Max(la, lb)));
+        }
 
         static IEnumerable<Collider> Colliders() =>
             EngineHost.liveObjects.Where(g => !g.destroyed && g.activeInHierarchy)
@@ -70,7 +82,7 @@ namespace UnityEngine {
                 for (int j = i + 1; j < all.Count; j++) {
                     Collider a = all[i], b = all[j];
                     Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra == null && rb == null) || ra == rb || !a.worldBounds.Intersects(b.worldBounds)) continue;
+                    if ((ra == null && rb == null) || ra == rb || !LayersMeet(a, b) || !a.worldBounds.Intersects(b.worldBounds)) continue;
                     now[(a, b)] = a.isTrigger || b.isTrigger;
                 }
             foreach (var pair in now) Raise(pair.Key, pair.Value, touching.ContainsKey(pair.Key) ? "Stay" : "Enter");
@@ -94,7 +106,8 @@ namespace UnityEngine {
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) {
             hitInfo = default(RaycastHit);
             bool found = false;
-            foreach (Collider c in InMask(layerMask).Where(c => !c.isTrigger)) {
+            // A ray that starts inside a collider does not hit it.
+            foreach (Collider c in InMask(layerMask).Where(c => !c.isTrigger && !c.worldBounds.Contains(ray.origin))) {
                 if (Intersect(ray, c.worldBounds, out float d) && d <= maxDistance && (!found || d < hitInfo.distance)) {
                     hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
                     found = true;
