@@ -95,6 +95,12 @@ namespace Host {
             return t;
         }
 
+        // A button with its caption, so that `show` lists it.
+        static Button Captioned(Button b, string caption) {
+            Label("Caption", b.transform, caption);
+            return b;
+        }
+
         static GameObject Panel(string name, Transform parent, bool active = false) {
             GameObject go = Ui(name, parent, active);
             Add<Image>(go);
@@ -129,7 +135,7 @@ namespace Host {
 
             ui.controlsPanel = Ui("Controls", canvas);
             Make<InputMaster>("InputMaster", null, i => i.controlsPanel = ui.controlsPanel.transform);
-            ui.pauseMenuButton = Btn("Pause", canvas, ui, "setPause").gameObject;
+            ui.pauseMenuButton = Captioned(Btn("Pause", canvas, ui, "setPause"), "PAUSE").gameObject;
 
             // Where the garage's reusable settings and language panels go once they are merged.
             ui.settingsPanel = Panel("SettingsPanel", canvas);
@@ -144,17 +150,17 @@ namespace Host {
             ui.pauseMenuPanel = Panel("PauseMenu", canvas);
             Transform pause = ui.pauseMenuPanel.transform;
             Label("PauseTitle", pause, "PAUSED");
-            Button resume = Btn("Resume", pause, ui.pauseMenuPanel, "SetActive", "false");
+            Button resume = Captioned(Btn("Resume", pause, ui.pauseMenuPanel, "SetActive", "false"), "RESUME");
             Wire(resume.onClick, ui.unpauser, "SetActive", "true");
-            Btn("Settings", pause, ui.settingsPanel, "SetActive", "true");
-            Btn("Language", pause, ui.languagePanel, "SetActive", "true");
-            Btn("Quit", pause, ui.quitConfirm, "SetActive", "true");
+            Captioned(Btn("Settings", pause, ui.settingsPanel, "SetActive", "true"), "SETTINGS");
+            Captioned(Btn("Language", pause, ui.languagePanel, "SetActive", "true"), "LANGUAGE");
+            Captioned(Btn("Quit", pause, ui.quitConfirm, "SetActive", "true"), "QUIT");
 
             GameObject scenes = Obj("ScenesMaster");
             ScenesMaster scenesMaster = Add<ScenesMaster>(scenes, s => s.loadingManager = StartScene.LoadingScreen(canvas));
             Label("QuitQuestion", ui.quitConfirm.transform, "Leave the race?");
-            Btn("QuitYes", ui.quitConfirm.transform, scenesMaster, "loadGarageScene");
-            Btn("QuitNo", ui.quitConfirm.transform, ui.quitConfirm, "SetActive", "false");
+            Captioned(Btn("QuitYes", ui.quitConfirm.transform, scenesMaster, "loadGarageScene"), "YES");
+            Captioned(Btn("QuitNo", ui.quitConfirm.transform, ui.quitConfirm, "SetActive", "false"), "NO");
 
             BuildContinueOffer(canvas);
             GameObject killed = Ui("KilledPopup", canvas);
@@ -171,15 +177,15 @@ namespace Host {
                 d.onWatchNoOrExpiredDoFunction = new UnityEvent();
                 Label("DoubleRewardQuestion", d.window.transform, "Double your reward?");
                 d.timerbar = Bar("DoubleTimer", d.window.transform);
-                Btn("DoubleYes", d.window.transform, d, "WatchYes");
-                Btn("DoubleNo", d.window.transform, d, "WatchNo");
+                Captioned(Btn("DoubleYes", d.window.transform, d, "WatchYes"), "WATCH VIDEO");
+                Captioned(Btn("DoubleNo", d.window.transform, d, "WatchNo"), "NO THANKS");
                 Wire(d.onWatchYesDoFunction, d.window, "SetActive", "false");
                 Wire(d.onWatchNoOrExpiredDoFunction, d.window, "SetActive", "false");
             });
             // Where the garage's reusable store panel with the starter pack goes once it is merged.
             ui.starterpack = Panel("StarterPack", canvas);
             Label("StarterPackOffer", ui.starterpack.transform, "STARTER PACK");
-            Btn("StarterPackClose", ui.starterpack.transform, ui.starterpack, "SetActive", "false");
+            Captioned(Btn("StarterPackClose", ui.starterpack.transform, ui.starterpack, "SetActive", "false"), "CLOSE");
             ui.gameOverPanel = BuildGameOver(canvas, scenesMaster);
         }
 
@@ -202,14 +208,14 @@ namespace Host {
             Add<EventTrigger>(pay, t => t.triggers.Add(poverty));
             a.paydiabtn = Add<Button>(pay, b => { b.targetGraphic = pay.GetComponent<Image>(); Wire(b.onClick, a, "PayDiamonds"); });
             a.diacost = Label("DiamondCost", pay.transform);
-            a.watchvideobtn = Btn("WatchVideo", w, a, "WatchYes");
-            Btn("NoThanks", w, a, "WatchNo");
+            a.watchvideobtn = Captioned(Btn("WatchVideo", w, a, "WatchYes"), "WATCH VIDEO");
+            Captioned(Btn("NoThanks", w, a, "WatchNo"), "NO THANKS");
             Wire(a.onWatchNoOrExpiredDoFunction, a.window, "SetActive", "false");
             Wire(a.onPreventAccidentDoFunction, a.window, "SetActive", "false");
             // Where the garage's reusable store panel goes once it is merged.
             a.cashshop = Panel("CashShop", canvas);
             Label("CashShopTitle", a.cashshop.transform, "SHOP");
-            Btn("CashShopClose", a.cashshop.transform, a.cashshop, "SetActive", "false");
+            Captioned(Btn("CashShopClose", a.cashshop.transform, a.cashshop, "SetActive", "false"), "CLOSE");
             a.successpopup = Panel("PurchaseSuccess", canvas);
             a.failpopup = Panel("PurchaseFailed", canvas);
         }
@@ -233,8 +239,8 @@ namespace Host {
                 g.otherbonuscash = Count("BonusCash");
                 g.totalCashRewardText = Label("TotalCash", p);
             });
-            Btn("Restart", p, scenes, "loadRaceScene");
-            Btn("Garage", p, scenes, "loadGarageScene");
+            Captioned(Btn("Restart", p, scenes, "loadRaceScene"), "RESTART");
+            Captioned(Btn("Garage", p, scenes, "loadGarageScene"), "GARAGE");
             return panel;
         }
     }

@@ -19,6 +19,11 @@ namespace Assets.Source.Game.Components
         {
             if (RaceMaster.instance.IsGameOn && RaceMaster.instance.playerCarReference != null)
             {
+                float speed = RaceMaster.instance.playerCarReference.RealDrivingSpeed;
+                RaceMaster.instance.highspeedscoremultiplier = speed >= GameData.requiredSpeedForUltrasonic ? GameData.multiplierScoreSpeedForUltrasonic
+                    : speed >= GameData.requiredSpeedForHypersonic ? GameData.multiplierScoreSpeedForHypersonic
+                    : speed >= GameData.requiredSpeedForSupersonic ? GameData.multiplierScoreSpeedForSupersonic
+                    : speed >= GameData.requiredSpeedForSpeeding ? GameData.multiplierScoreSpeedForSpeeding : GameData.multiplierScoreSpeedForWarmup;
                 // Score grows with time at any speed: 10 per second times the multiplier. For
                 // example, multiplier 2 over 3 s gives 60.
                 _highSpeedScore += _scoreIncrementValue * Time.deltaTime * RaceMaster.instance.highspeedscoremultiplier;
