@@ -153,9 +153,10 @@ namespace Tests {
             CarAt(1.75f, 40);
             run.Do("wait 2");
             Assert.Equal(50, race.OvertakesScore);
+            TrafficCar car = null;
             float Hit(float z) {
                 float speed = player.RawDrivingSpeed;
-                TrafficCar car = CarAt(0, z);
+                car = CarAt(0, z);
                 run.Do("wait 0.04");
                 return (speed - car.CurrentRawDrivingSpeed) * 2.2f - 10;
             }
@@ -167,7 +168,14 @@ namespace Tests {
             Assert.Equal(0, race._overtakesTracker.getComboTimer());
             Assert.InRange(race.hitpoints, 100 - behind / 2 - ahead - 1, 100 - behind / 2 - ahead + 1);
             Assert.Contains("Dashboard/Health:", shown);
-            Assert.Equal(race.hitpoints < 50, Object.FindObjectsOfType<SmokeSpeedChooser>().Length > 0);
+            Assert.True(race.hitpoints < 50 && Object.FindObjectsOfType<SmokeSpeedChooser>().Length > 0);
+
+            TrafficMaster.instance.resetCar(car.gameObject);
+            run.Do("press Gas\nwait 1.5\nrelease Gas");
+            race.hitpoints = 1;
+            Assert.True(Hit(30) > 0);
+            run.Do("wait 1");
+            Assert.True(race.isDead);
 
         }
 
@@ -280,7 +288,8 @@ namespace Tests {
             using GameRun run = Crashed();
             ToGameOver(run);
             Assert.Contains("StarterPack/StarterPackOffer", run.Do("show"));
-            string shown = run.Do("tap StarterPackClose\nwait 2.5\nshow");
+            Assert.InRange(Shown(run.Do("tap StarterPackClose\nwait 0.3\nshow"), "GameOverPanel/TotalScore"), 1, RaceMaster.instance.TotalScore - 1);
+            string shown = run.Do("wait 2.5\nshow");
             RaceMaster race = RaceMaster.instance;
             int total = Shown(shown, "GameOverPanel/DistanceCash") + Shown(shown, "GameOverPanel/OvertakesCash") + Shown(shown, "GameOverPanel/HighSpeedCash")
                 + Shown(shown, "GameOverPanel/OppositeDirectionCash") + Shown(shown, "GameOverPanel/BonusCash");
