@@ -211,8 +211,11 @@ namespace Tests {
             Assert.Equal(race.maxhitpoints, race.hitpoints);
             Assert.InRange(race.invultimer, 2, 2.6f);
             Assert.True(Player.IsControllable);
+            bool blinked = false;
+            for (int i = 0; i < 10; i++) { run.Do("wait 0.04"); blinked |= !Player.transform.GetChild(0).gameObject.activeSelf; }
+            Assert.True(blinked);
 
-            run.Do("wait 3");
+            run.Do("wait 2.6");
             CarAt(-1.75f, 60, true).transform.position = new Vector3(0, 0, 60);
             string second = run.Do("wait 3.5\nshow");
             Assert.Contains("DiamondCost: SPEND 2", second);
@@ -272,7 +275,8 @@ namespace Tests {
             Assert.False(AudioListener.pause);
             run.Do("key Escape\ntap Quit");
             Assert.Contains("QuitConfirm/QuitQuestion", run.Do("show"));
-            Assert.Contains("[scene garage]", run.Do("tap QuitYes\nwait 3"));
+            Assert.DoesNotContain("QuitConfirm", run.Do("key Escape\nshow"));
+            Assert.Contains("[scene garage]", run.Do("tap Quit\ntap QuitYes\nwait 3"));
             Assert.Equal(1, Time.timeScale);
         }
 
