@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems {
-    public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4 }
+    public enum EventTriggerType { PointerClick = 4 }
 
     public class EventTrigger : MonoBehaviour, IPointerClickHandler {
         [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
