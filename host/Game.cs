@@ -65,6 +65,7 @@ namespace Host {
                 case "quit": EngineHost.quitRequested = true; return true;
                 // Until the garage's mode and location panels start races: race [ONE_WAY|TWO_WAYS] [WORLD_A|WORLD_B].
                 case "race": StartRace(w.Length > 1 ? w[1] : "ONE_WAY", w.Length > 2 ? w[2] : "WORLD_A"); return true;
+                case "look": RaceView.Print(output); return true;
             }
             output.WriteLine("unknown command: " + line);
             return false;
