@@ -49,7 +49,7 @@ namespace Host {
             float Num(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
             switch (w[0]) {
                 case "wait": Wait(Num(1)); return true;
-                case "tap": return Pointer(w[1], true, true);
+                case "tap": return Pointer(w[1], true, true, w.Length > 2 ? (int)Num(2) : 0);
                 case "press": return Pointer(w[1], true, false);
                 case "release": return Pointer(w[1], false, true);
                 case "key":
@@ -68,14 +68,18 @@ namespace Host {
             return false;
         }
 
-        GameObject Find(string name) =>
-            EngineHost.liveObjects.LastOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<IEventSystemHandler>() != null)
-            ?? EngineHost.liveObjects.LastOrDefault(g => g.name == name && g.activeInHierarchy);
+        // The last active object so named (one that takes pointer events first), or the nth of them
+        // in creation order when nth is given (1 = the first).
+        GameObject Find(string name, int nth = 0) {
+            if (nth > 0) return EngineHost.liveObjects.Where(g => g.name == name && g.activeInHierarchy).ElementAtOrDefault(nth - 1);
+            return EngineHost.liveObjects.LastOrDefault(g => g.name == name && g.activeInHierarchy && g.GetComponent<IEventSystemHandler>() != null)
+                ?? EngineHost.liveObjects.LastOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
 
         // Pointer down and/or up (with a click when both) on the active object of that name; a held
         // object that has a touch region is also touched there.
-        bool Pointer(string name, bool down, bool up) {
-            GameObject go = down ? Find(name) : held.FirstOrDefault(g => g && g.name == name) ?? Find(name);
+        bool Pointer(string name, bool down, bool up, int nth = 0) {
+            GameObject go = down ? Find(name, nth) : held.FirstOrDefault(g => g && g.name == name) ?? Find(name);
             if (go == null) { output.WriteLine("no active object named " + name); return false; }
             var data = new PointerEventData(EventSystem.current) { pointerPress = go };
             if (down) {
@@ -126,11 +130,15 @@ namespace Host {
                 foreach (Component c in go.GetComponents<Component>()) {
                     if (c is Text t && t.enabled) output.WriteLine(path + ": " + t.text);
                     else if (c is Slider s) output.WriteLine(path + ": " + s.value.ToString("0.##", CultureInfo.InvariantCulture) + " of " + s.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
+                    else if (c is Image img && img.enabled && img.sprite != null) output.WriteLine(path + ": [" + img.sprite.name + "]");
                     else if (c is Toggle tg) output.WriteLine(path + ": " + (tg.isOn ? "[x]" : "[ ]"));
                 }
             }
             if (ProfileDataContainer.instance != null)
                 output.WriteLine("cash " + ProfileDataContainer.instance.getUserCash() + ", diamonds " + ProfileDataContainer.instance.getUserDiamonds());
+            var car = Assets.Source.DataControl.VehiclesData.CarsResourcesContainer.instance?.vehicleCreator;
+            if (car != null)
+                output.WriteLine("car " + car.bodyResourceName + ", " + car.wheelResourceName + ", " + car.paintResourceName + ", speed " + car.speed + ", handling " + car.handling + ", braking " + car.braking);
         }
     }
 }
