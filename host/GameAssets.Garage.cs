@@ -30,6 +30,8 @@ namespace Host {
                 ("IAP/NEED_MORE_DIA", "You need {1} more diamonds."),
                 ("IAP/NEED_MORE_BOTH", "You need {0} more cash and {1} more diamonds."),
                 ("MAINMENU/MAX", "MAX"),
+                ("IAP/BUY NOW", "BUY NOW"),
+                ("DAILYREWARD/notifytext", "Your daily reward is waiting!"),
             }) englishTerms[term] = text;
         }
     }

@@ -2,6 +2,7 @@
 // with its cars, and the menu canvas: splash, balances, specs bars, the control bar with the paint,
 // wheel and upgrade panels, the add-cash popup and the store.
 using Assets.Source.Audio.Components;
+using Assets.Source.Game.Scenes;
 using Assets.Source.GarageSystem;
 using Assets.Source.UI;
 using Assets.Source.UI.Base;
@@ -9,6 +10,7 @@ using Assets.Source.UI.Components;
 using Assets.Source.UI.Master;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Host.Kit;
@@ -50,6 +52,167 @@ namespace Host {
 
             ui.panels.Add(StorePanel(canvas));
             ui.popupPanel = AddCashPopUp(canvas);
+            Menu(canvas, garage, ui, splash, garagePanel);
+        }
+
+        // The menu beside the garage: race setup, settings, store, daily and free rewards, rating,
+        // back and quit, the daily reminder and the language button.
+        static void Menu(Transform canvas, GarageMaster garage, UiMaster ui, GameObject splash, GameObject garagePanel) {
+            ScenesMaster scenes = Make<ScenesMaster>("ScenesMaster");
+            Make<MainMenu>("MainMenu");
+            Transform controls = garagePanel.transform.Find("ControlPanel");
+
+            GameObject mode = Ui("GameTypePanel", canvas);
+            GameObject location = Ui("LocationPanel", canvas);
+            GameTypePanel types = Add<GameTypePanel>(mode, g => {
+                g.highestScoreOneWayText = Label("BestOneWay", mode.transform);
+                g.highestScoreTwoWaysText = Label("BestTwoWays", mode.transform);
+            });
+            LocationPanel worlds = Add<LocationPanel>(location);
+            foreach (var (name, method) in new[] { ("OneWay", "selectGameTypeOneWay"), ("TwoWays", "selectGameTypeTwoWays") }) {
+                Button b = Caption(Btn(name, mode.transform, types, method), name);
+                Wire(b.onClick, mode, "SetActive", "false");
+                Wire(b.onClick, location, "SetActive", "true");
+            }
+            foreach (var (name, method) in new[] { ("WorldA", "chooseLocationWorldA"), ("WorldB", "chooseLocationWorldB") })
+                Wire(Caption(Btn(name, location.transform, worlds, method), name).onClick, ui, "startGame");
+            ui.panels.Add(types);
+            ui.panels.Add(worlds);
+            Wire(controls.Find("Play").GetComponent<Button>().onClick, mode, "SetActive", "true");
+            scenes.loadingManager = StartScene.LoadingScreen(canvas);
+
+            SettingsPanel settings = SettingsPanel(canvas);
+            Caption(Btn("OpenSettings", garagePanel.transform, settings.settingsPanel, "SetActive", "true"), "SETTINGS");
+            GameObject store = ui.panels[0].gameObject;
+            Caption(Btn("OpenStore", garagePanel.transform, store, "SetActive", "true"), "STORE");
+            DailyRewards(canvas);
+            GameObject free = FreeRewards(canvas);
+            Caption(Btn("OpenFreeRewards", garagePanel.transform, free, "SetActive", "true"), "FREE");
+
+            GameObject rating = Ui("RatingPanel", canvas, false);
+            Add<AskForRatingReferences>(Obj("AskForRatingReferences", canvas), r => r.panel = rating);
+            AskForRatingFunctions functions = Add<AskForRatingFunctions>(rating);
+            Label("Message", rating.transform, "Enjoying the game? Rate it!");
+            Button rate = Caption(Btn("RateNow", rating.transform, functions, "OpenUrl"), "Rate");
+            Wire(rate.onClick, functions, "NeverShowAgain");
+            Wire(rate.onClick, rating, "SetActive", "false");
+            Wire(Caption(Btn("NeverAsk", rating.transform, functions, "NeverShowAgain"), "Never").onClick, rating, "SetActive", "false");
+            Caption(Btn("Later", rating.transform, rating, "SetActive", "false"), "Later");
+
+            GameObject quit = Ui("QuitPanel", canvas, false);
+            PanelTweenAnimation tween = Add<PanelTweenAnimation>(quit, t => {
+                t.In = t.useScaleIn = t.Out = t.useScaleOut = true;
+                (t.OnEnableDo, t.OnCompleteIn, t.OnCompleteOut) = (new UnityEvent(), new UnityEvent(), new UnityEvent());
+            });
+            Label("Message", quit.transform, "Quit the game?");
+            Caption(Btn("QuitYes", quit.transform, scenes, "quitGame"), "Yes");
+            Caption(Btn("QuitNo", quit.transform, tween, "DoGameObjectDisable"), "No");
+            Add<BackButtonHandle>(garagePanel, b => { b.modePanel = mode; b.locationPanel = location; b.quitPanel = quit; });
+            Add<BackToQuit>(splash, b => b.quitpanel = quit);
+            Add<LanguageTrack>(Caption(Btn("Language", garagePanel.transform), "English").gameObject);
+        }
+
+        // Music and effects volume with their buttons, the quality and control toggles, and the notice
+        // shown while a quality level is applied; the window opens inactive. Also used by the race scene.
+        public static SettingsPanel SettingsPanel(Transform parent) {
+            GameObject root = Ui("Settings", parent);
+            GameObject window = Ui("SettingsWindow", root.transform);
+            Transform w = window.transform;
+            SettingsPanel panel = Add<SettingsPanel>(root, s => {
+                s.settingsPanel = window;
+                s.musicLevelSlider = Bar("MusicVolume", w);
+                s.soundLevelSlider = Bar("SoundVolume", w);
+                s.applyChangesPanel = Label("ApplyingChanges", w, "Applying changes...").gameObject;
+            });
+            foreach (var (name, method) in new[] { ("MusicDown", "MusicLower"), ("MusicUp", "MusicRise"), ("SoundDown", "SoundFxLower"), ("SoundUp", "SoundFxRise") })
+                Caption(Btn(name, w, panel, method), name.EndsWith("Up") ? "+" : "-");
+            Toggle Option(string name, ToggleGroup group, string method) {
+                Toggle t = Tick(name, w);
+                t.group = group;
+                Wire(t.onValueChanged, panel, method);
+                return t;
+            }
+            ToggleGroup quality = Add<ToggleGroup>(Ui("Quality", w));
+            panel.toggleGFXQualityLow = Option("QualityLow", quality, "OnGFXQualityLowToggleChanged");
+            panel.toggleGFXQualityMedium = Option("QualityMedium", quality, "OnGFXQualityMediumToggleChanged");
+            panel.toggleGFXQualityHigh = Option("QualityHigh", quality, "OnGFXQualityHighToggleChanged");
+            ToggleGroup control = Add<ToggleGroup>(Ui("Control", w));
+            panel.toggleControlTypeButton = Option("ControlButtons", control, "OnControlTypeButtonToggleChanged");
+            panel.toggleControlTypeTilt = Option("ControlTilt", control, "OnControlTypeTiltToggleChanged");
+            Caption(Btn("CloseSettings", w, window, "SetActive", "false"), "Close");
+            return panel;
+        }
+
+        // Seven day slots (claimable, taken or grey, each with its amount) and the claim popup with
+        // the claimed currency's icon; claiming hides the rewards.
+        static void DailyRewards(Transform canvas) {
+            GameObject rewards = Ui("DailyRewards", canvas);
+            GameObject popup = Ui("DailyClaimPopup", canvas, false);
+            DailyRewards daily = Add<DailyRewards>(rewards, d => {
+                d.claimpopup = popup;
+                d.popuptext = Label("Amount", popup.transform);
+                d.claimDailyRewardReferences = Add<ClaimDailyRewardReferences>(popup, c => {
+                    c.cashIcon = Icon("CashIcon", popup.transform, "Cash");
+                    c.diamondIcon = Icon("DiamondIcon", popup.transform, "Diamond");
+                });
+                d.dailyRewardSlots = new DailyRewardSlot[GameData.rewardCashValues.Length];
+            });
+            Caption(Btn("CloseDailyClaim", popup.transform, popup, "SetActive", "false"), "OK");
+            for (int i = 0; i < daily.dailyRewardSlots.Length; i++) {
+                Transform slot = Ui("Day" + (i + 1), rewards.transform).transform;
+                daily.dailyRewardSlots[i] = Add<DailyRewardSlot>(slot.gameObject, d => {
+                    d.activeGroup = Ui("Claimable", slot);
+                    d.txtActiveAmount = Label("Amount", d.activeGroup.transform);
+                    Wire(Caption(Btn("Claim", d.activeGroup.transform, daily, "ClickedClaim"), "Claim").onClick, rewards, "SetActive", "false");
+                    d.disabledGroup = Ui("Later", slot, false);
+                    d.txtDisabledAmount = Label("Amount", d.disabledGroup.transform);
+                    d.activeDoneGroup = Label("Taken", slot, "Taken").gameObject;
+                    d.activeDoneGroup.SetActive(false);
+                });
+            }
+        }
+
+        // The free click with its countdown, the video reward and the two social rewards with their
+        // ticks, and their claim dialog; the panel opens inactive.
+        static GameObject FreeRewards(Transform canvas) {
+            GameObject panel = Ui("FreeRewardsPanel", canvas, false);
+            Transform p = panel.transform;
+            CashDiamondPopup dialog = ClaimPopup("FreeClaimDialog", canvas);
+            FreeRewardsManager free = Add<FreeRewardsManager>(panel, f => { f.claimdialog = dialog.gameObject; f.cashDiamondPopup = dialog; });
+            (GameObject, Text, Text) Reward(string name, string method) {
+                Button b = Btn(name, p, free, method);
+                return (b.gameObject, Label("Cash", b.transform), Label("Diamonds", b.transform));
+            }
+            (free.freeclickBtn, free.freeclickCash, free.freeclickDiamonds) = Reward("FreeClick", "ClaimFreeClick");
+            free.freeclickclaimtext = Label("Claim", free.freeclickBtn.transform, "Claim");
+            free.freeclicktimer = Label("Timer", free.freeclickBtn.transform);
+            (free.rewardvideoBtn, free.rewardvideoCash, free.rewardvideoDiamonds) = Reward("Video", "ClaimVideo");
+            (free.facebookBtn, free.facebookCash, free.facebookDiamonds) = Reward("Facebook", "ClaimFacebook");
+            (free.twitterBtn, free.twitterCash, free.twitterDiamonds) = Reward("Twitter", "ClaimTwitter");
+            free.fbtick = Icon("FacebookTick", p, "Tick");
+            free.fbtick.SetActive(false);
+            free.twittick = Icon("TwitterTick", p, "Tick");
+            free.twittick.SetActive(false);
+            Caption(Btn("CloseFreeRewards", p, panel, "SetActive", "false"), "Close");
+            return panel;
+        }
+
+        // A popup showing what was granted: cash, diamonds, everything unlocked, double rewards or
+        // the starter pack.
+        static CashDiamondPopup ClaimPopup(string name, Transform parent) {
+            GameObject popup = Ui(name, parent, false);
+            Transform t = popup.transform;
+            CashDiamondPopup claim = Add<CashDiamondPopup>(popup, c => {
+                c.cashGroup = Ui("CashGroup", t);
+                c.txtCashAmount = Label("Amount", c.cashGroup.transform);
+                c.diamondGroup = Ui("DiamondGroup", t);
+                c.txtDiamondAmount = Label("Amount", c.diamondGroup.transform);
+                c.unlockGroup = Label("UnlockAllGroup", t, "Everything unlocked").gameObject;
+                c.doubleRewardGroup = Label("DoubleRewardGroup", t, "Rewards doubled for ever").gameObject;
+                c.starterPackGroup = Label("StarterPackGroup", t, "Starter pack").gameObject;
+            });
+            Caption(Btn("Close" + name, t, popup, "SetActive", "false"), "OK");
+            return claim;
         }
 
         static Button Caption(Button b, string text) {
@@ -167,18 +330,8 @@ namespace Host {
                 Caption(Btn("Buy" + item, store.transform, panel, "request" + item), item);
             Btn("CloseStore", store.transform, store, "SetActive", "false");
 
-            panel.successpopup = Ui("SuccessPopup", store.transform, false);
-            Transform success = panel.successpopup.transform;
-            panel.cashDiamondPopup = Add<CashDiamondPopup>(panel.successpopup, c => {
-                c.cashGroup = Ui("CashGroup", success);
-                c.txtCashAmount = Label("Amount", c.cashGroup.transform);
-                c.diamondGroup = Ui("DiamondGroup", success);
-                c.txtDiamondAmount = Label("Amount", c.diamondGroup.transform);
-                c.unlockGroup = Label("UnlockAllGroup", success, "Everything unlocked").gameObject;
-                c.doubleRewardGroup = Label("DoubleRewardGroup", success, "Rewards doubled for ever").gameObject;
-                c.starterPackGroup = Label("StarterPackGroup", success, "Starter pack").gameObject;
-            });
-            Btn("CloseSuccess", success, panel.successpopup, "SetActive", "false");
+            panel.cashDiamondPopup = ClaimPopup("SuccessPopup", store.transform);
+            panel.successpopup = panel.cashDiamondPopup.gameObject;
             panel.failpopup = Ui("FailPopup", store.transform, false);
             Label("Message", panel.failpopup.transform, "The purchase did not go through.");
             Btn("CloseFail", panel.failpopup.transform, panel.failpopup, "SetActive", "false");

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.UI: the graphics and controls keep their state; a click on an interactable
 // Button fires onClick, Slider clamps its value, Toggle reports changes (and has the private Set the game
-// finds by reflection).
+// finds by reflection), one toggle of a group is on.
 using System;
+using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -73,10 +74,16 @@ namespace UnityEngine.UI {
         public ToggleGroup group;
         [SerializeField] bool m_IsOn;
         public bool isOn { get { return m_IsOn; } set { Set(value, true); } }
+        // In a group, the toggle turned on turns the others off, and the one that is on stays on.
         void Set(bool value, bool sendCallback) {
             if (m_IsOn == value) return;
             m_IsOn = value;
-            if (sendCallback) onValueChanged.Invoke(value);
+            if (group != null) {
+                Toggle[] others = FindObjectsOfType<Toggle>().Where(t => t != this && t.group == group).ToArray();
+                if (!m_IsOn && !others.Any(t => t.m_IsOn)) m_IsOn = true;
+                else if (m_IsOn) foreach (Toggle t in others) t.Set(false, sendCallback);
+            }
+            if (sendCallback) onValueChanged.Invoke(m_IsOn);
         }
         public void OnPointerClick(PointerEventData eventData) {
             if (isActiveAndEnabled && interactable) isOn = !isOn;
