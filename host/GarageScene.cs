@@ -59,7 +59,6 @@ namespace Host {
         // back and quit, the daily reminder and the language button.
         static void Menu(Transform canvas, GarageMaster garage, UiMaster ui, GameObject splash, GameObject garagePanel) {
             ScenesMaster scenes = Make<ScenesMaster>("ScenesMaster");
-            Make<MainMenu>("MainMenu");
             Transform controls = garagePanel.transform.Find("ControlPanel");
 
             GameObject mode = Ui("GameTypePanel", canvas);
@@ -110,6 +109,7 @@ namespace Host {
             Add<BackButtonHandle>(garagePanel, b => { b.modePanel = mode; b.locationPanel = location; b.quitPanel = quit; });
             Add<BackToQuit>(splash, b => b.quitpanel = quit);
             Add<LanguageTrack>(Caption(Btn("Language", garagePanel.transform), "English").gameObject);
+            Make<MainMenu>("MainMenu");
         }
 
         // Music and effects volume with their buttons, the quality and control toggles, and the notice

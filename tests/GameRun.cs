@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Host;
 
 namespace Tests {
@@ -13,6 +14,9 @@ namespace Tests {
             this.dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", this.dataDir);
             UnityEngine.Random.InitState(seed);
+            // A fresh process has no store connection yet: the previous run's would answer its own
+            // (destroyed) Purchaser.
+            typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             game = new Game(output);
         }
 

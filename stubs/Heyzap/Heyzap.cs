@@ -1,4 +1,5 @@
-// Stand-in for the Heyzap ads SDK: remembers what it was told; ads are fetched and shown at once, and a
+// Stand-in for the Heyzap ads SDK: remembers what it was told; ads are fetched and shown at once (a shown
+// interstitial is fetched again for the next request), and a
 // shown rewarded video reports incentivized_result_complete to the listener, as when watched to the end.
 using System.Collections.Generic;
 
@@ -13,7 +14,7 @@ namespace Heyzap {
         public static int fetched, shown;
         public static void Fetch() => fetched++;
         public static bool IsAvailable() => fetched > shown;
-        public static void Show() { if (IsAvailable()) shown++; }
+        public static void Show() { if (IsAvailable()) { shown++; fetched++; } }
     }
 
     public static class HZIncentivizedAd {
