@@ -1,6 +1,6 @@
-// The garage scene (also loaded as "menu"): its own data master, the orbiting camera, the garage master
-// with its cars, and the menu canvas: splash, balances, specs bars, the control bar with the paint,
-// wheel and upgrade panels, the add-cash popup and the store.
+// The garage scene (also loaded as "menu"): its own data master, the orbiting camera, sounds and music,
+// the garage master with its cars, and the menu canvas: splash, balances, specs bars, the control bar
+// with the paint, wheel and upgrade panels, the add-cash popup, the store and the rest of the menu.
 using Assets.Source.Audio.Components;
 using Assets.Source.Game.Scenes;
 using Assets.Source.GarageSystem;
@@ -26,6 +26,7 @@ namespace Host {
             Add<OrbitalCamera>(camera);
             GameObject audio = Obj("AudioObject");
             Add<AudioObject>(audio, a => { a.source = Add<AudioSource>(audio); a.uisource = Add<AudioSource>(audio); });
+            Make<AudioPlayer>("MenuMusic", null, m => m.play = true);
             GarageMaster garage = Make<GarageMaster>("GarageMaster");
 
             Transform canvas = Ui("Canvas", null).transform;
@@ -52,12 +53,12 @@ namespace Host {
 
             ui.panels.Add(StorePanel(canvas));
             ui.popupPanel = AddCashPopUp(canvas);
-            Menu(canvas, garage, ui, splash, garagePanel);
+            Menu(canvas, ui, splash, garagePanel);
         }
 
         // The menu beside the garage: race setup, settings, store, daily and free rewards, rating,
         // back and quit, the daily reminder and the language button.
-        static void Menu(Transform canvas, GarageMaster garage, UiMaster ui, GameObject splash, GameObject garagePanel) {
+        static void Menu(Transform canvas, UiMaster ui, GameObject splash, GameObject garagePanel) {
             ScenesMaster scenes = Make<ScenesMaster>("ScenesMaster");
             Transform controls = garagePanel.transform.Find("ControlPanel");
 
@@ -101,6 +102,7 @@ namespace Host {
             GameObject quit = Ui("QuitPanel", canvas, false);
             PanelTweenAnimation tween = Add<PanelTweenAnimation>(quit, t => {
                 t.In = t.useScaleIn = t.Out = t.useScaleOut = true;
+                // An inspector keeps every event field, empty when nothing is wired.
                 (t.OnEnableDo, t.OnCompleteIn, t.OnCompleteOut) = (new UnityEvent(), new UnityEvent(), new UnityEvent());
             });
             Label("Message", quit.transform, "Quit the game?");
@@ -109,6 +111,7 @@ namespace Host {
             Add<BackButtonHandle>(garagePanel, b => { b.modePanel = mode; b.locationPanel = location; b.quitPanel = quit; });
             Add<BackToQuit>(splash, b => b.quitpanel = quit);
             Add<LanguageTrack>(Caption(Btn("Language", garagePanel.transform), "English").gameObject);
+            // Last, so the daily rewards read the previous session's time before it stamps this one.
             Make<MainMenu>("MainMenu");
         }
 
@@ -322,9 +325,9 @@ namespace Host {
         }
 
         // The store: an item a button, the success popup with what was granted, the fail popup and the
-        // starter pack offer. Also used by the race scene.
+        // starter pack offer; it opens inactive. Also used by the race scene.
         public static AddCashPanel StorePanel(Transform parent) {
-            GameObject store = Ui("StorePanel", parent);
+            GameObject store = Ui("StorePanel", parent, false);
             AddCashPanel panel = Add<AddCashPanel>(store, s => s.panelType = BasePanel.PANEL_TYPE.MISC);
             foreach (string item in new[] { "SmallCash", "MediumCash", "BigCash", "SmallDia", "MediumDia", "BigDia", "UnlockAll", "PermaDouble" })
                 Caption(Btn("Buy" + item, store.transform, panel, "request" + item), item);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Assets.Source.Audio.Components;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.SettingsData;
@@ -64,6 +65,7 @@ namespace Tests {
             Assert.Contains("SoundVolume: 1 of 1", shown);
             Assert.Contains("MusicVolume: 0.4 of 1", shown);
             Assert.Equal(1, SettingsDataContainer.instance.soundEffectsVolume, 4);
+            Assert.Equal(0.4f, UnityEngine.Object.FindObjectOfType<AudioPlayer>().GetComponent<AudioSource>().volume, 4);
 
             shown = run.Do("tap QualityMedium\nshow");
             Assert.Contains("ApplyingChanges", shown);
