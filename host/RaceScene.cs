@@ -137,8 +137,9 @@ namespace Host {
             Make<InputMaster>("InputMaster", null, i => i.controlsPanel = ui.controlsPanel.transform);
             ui.pauseMenuButton = Captioned(Btn("Pause", canvas, ui, "setPause"), "PAUSE").gameObject;
 
-            // Where the garage's reusable settings and language panels go once they are merged.
-            ui.settingsPanel = Panel("SettingsPanel", canvas);
+            // The garage's settings panel: its window is what the pause menu opens and the back key closes.
+            ui.settingsPanel = GarageScene.SettingsPanel(canvas).settingsPanel;
+            // No language panel is built in the host yet: an empty one stands in its place.
             ui.languagePanel = Panel("LanguagePanel", canvas);
             ui.quitConfirm = Panel("QuitConfirm", canvas);
             ui.unpauser = Ui("Unpauser", canvas, false);
@@ -152,7 +153,7 @@ namespace Host {
             Label("PauseTitle", pause, "PAUSED");
             Button resume = Captioned(Btn("Resume", pause, ui.pauseMenuPanel, "SetActive", "false"), "RESUME");
             Wire(resume.onClick, ui.unpauser, "SetActive", "true");
-            Captioned(Btn("Settings", pause, ui.settingsPanel, "SetActive", "true"), "SETTINGS");
+            Captioned(Btn("OpenSettings", pause, ui.settingsPanel, "SetActive", "true"), "SETTINGS");
             Captioned(Btn("Language", pause, ui.languagePanel, "SetActive", "true"), "LANGUAGE");
             Captioned(Btn("Quit", pause, ui.quitConfirm, "SetActive", "true"), "QUIT");
 
@@ -162,7 +163,7 @@ namespace Host {
             Captioned(Btn("QuitYes", ui.quitConfirm.transform, scenesMaster, "loadGarageScene"), "YES");
             Captioned(Btn("QuitNo", ui.quitConfirm.transform, ui.quitConfirm, "SetActive", "false"), "NO");
 
-            BuildContinueOffer(canvas);
+            AddCashPanel store = BuildContinueOffer(canvas);
             GameObject killed = Ui("KilledPopup", canvas);
             Add<KilledPopup>(killed, k => {
                 k.panel = Panel("KilledPanel", killed.transform);
@@ -182,14 +183,12 @@ namespace Host {
                 Wire(d.onWatchYesDoFunction, d.window, "SetActive", "false");
                 Wire(d.onWatchNoOrExpiredDoFunction, d.window, "SetActive", "false");
             });
-            // Where the garage's reusable store panel with the starter pack goes once it is merged.
-            ui.starterpack = Panel("StarterPack", canvas);
-            Label("StarterPackOffer", ui.starterpack.transform, "STARTER PACK");
-            Captioned(Btn("StarterPackClose", ui.starterpack.transform, ui.starterpack, "SetActive", "false"), "CLOSE");
+            ui.starterpack = store.starterpack;
             ui.gameOverPanel = BuildGameOver(canvas, scenesMaster);
         }
 
-        static void BuildContinueOffer(Transform canvas) {
+        // The continue offer, with the garage's store that it opens when diamonds are short.
+        static AddCashPanel BuildContinueOffer(Transform canvas) {
             GameObject offer = Ui("AccidentPreventer", canvas);
             AccidentPreventer a = Add<AccidentPreventer>(offer, x => {
                 x.onWatchNoOrExpiredDoFunction = new UnityEvent();
@@ -212,12 +211,13 @@ namespace Host {
             Captioned(Btn("NoThanks", w, a, "WatchNo"), "NO THANKS");
             Wire(a.onWatchNoOrExpiredDoFunction, a.window, "SetActive", "false");
             Wire(a.onPreventAccidentDoFunction, a.window, "SetActive", "false");
-            // Where the garage's reusable store panel goes once it is merged.
-            a.cashshop = Panel("CashShop", canvas);
-            Label("CashShopTitle", a.cashshop.transform, "SHOP");
-            Captioned(Btn("CashShopClose", a.cashshop.transform, a.cashshop, "SetActive", "false"), "CLOSE");
-            a.successpopup = Panel("PurchaseSuccess", canvas);
-            a.failpopup = Panel("PurchaseFailed", canvas);
+            AddCashPanel store = GarageScene.StorePanel(canvas);
+            a.cashshop = store.gameObject;
+            a.successpopup = store.successpopup;
+            a.failpopup = store.failpopup;
+            // In the race the store's popups and its starter pack show over everything, the store open or not.
+            foreach (GameObject popup in new[] { store.successpopup, store.failpopup, store.starterpack }) popup.transform.SetParent(canvas, false);
+            return store;
         }
 
         static GameObject BuildGameOver(Transform canvas, ScenesMaster scenes) {

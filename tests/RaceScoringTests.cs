@@ -235,10 +235,10 @@ namespace Tests {
         public void TooFewDiamondsOpenTheShopAndHoldTheCountdown() {
             using GameRun run = Crashed(() => ProfileDataContainer.instance.subtractDiamonds(3));
             string shown = run.Do("tap PayDiamonds\nwait 5\nshow");
-            Assert.Contains("CashShop/CashShopTitle: SHOP", shown);
+            Assert.Contains("StorePanel/BuySmallDia", shown);
             Assert.True(RaceMaster.instance.isDead);
             Assert.Matches("ContinueTimer: (9|10)", shown);
-            run.Do("tap CashShopClose\nwait 11");
+            run.Do("tap CloseStore\nwait 11");
             Assert.True(RaceMaster.instance.gameEndingSoon);
         }
 
@@ -263,9 +263,10 @@ namespace Tests {
             Assert.Equal(0, Time.timeScale);
             Assert.True(AudioListener.pause);
             Assert.Contains("PauseMenu/PauseTitle: PAUSED", run.Do("show"));
-            run.Do("tap Settings\nkey Escape");
+            Assert.Contains("SettingsWindow/MusicVolume", run.Do("tap OpenSettings\nshow"));
+            run.Do("key Escape");
             string shown = run.Do("show");
-            Assert.DoesNotContain("SettingsPanel", shown);
+            Assert.DoesNotContain("SettingsWindow", shown);
             Assert.Contains("PAUSED", shown);
             shown = run.Do("key Escape\nwait 0.5\nshow");
             Assert.Contains("Unpauser/Countdown: 3", shown);
@@ -291,8 +292,8 @@ namespace Tests {
         public void GameOverCountsUpCreditsTheCashAndKeepsTheBestScore() {
             using GameRun run = Crashed();
             ToGameOver(run);
-            Assert.Contains("StarterPack/StarterPackOffer", run.Do("show"));
-            Assert.InRange(Shown(run.Do("tap StarterPackClose\nwait 0.3\nshow"), "GameOverPanel/TotalScore"), 1, RaceMaster.instance.TotalScore - 1);
+            Assert.Contains("StarterPack/BuyStarterPack", run.Do("show"));
+            Assert.InRange(Shown(run.Do("tap CloseStarterPack\nwait 0.3\nshow"), "GameOverPanel/TotalScore"), 1, RaceMaster.instance.TotalScore - 1);
             string shown = run.Do("wait 2.5\nshow");
             RaceMaster race = RaceMaster.instance;
             int total = Shown(shown, "GameOverPanel/DistanceCash") + Shown(shown, "GameOverPanel/OvertakesCash") + Shown(shown, "GameOverPanel/HighSpeedCash")
@@ -310,9 +311,11 @@ namespace Tests {
             Assert.True(RaceMaster.instance.IsGameOn && RaceMaster.instance.TotalScore < best);
             run.Quit();
 
+            Assets.Source.UI.Master.UiMaster.showTouchSplash = false;
             using GameRun again = GameRun.InGarage(run.dataDir);
-            Assert.Contains("cash " + (250 + total), again.Do("show"));
-            Assert.Equal(best, ProfileDataContainer.instance.highestScoreTwoWays);
+            string garage = again.Do("tap Play\nwait 1\nshow");
+            Assert.Contains("cash " + (250 + total), garage);
+            Assert.Contains("GameTypePanel/BestTwoWays: " + best, garage);
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Source.Audio.Components;
 using Assets.Source.DataControl.AudioData;
+using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.SettingsData;
 using Assets.Source.DataControl.VehiclesData;
 using Assets.Source.Game.Race;
@@ -18,12 +19,16 @@ using Xunit;
 
 namespace Tests {
     // The race (issue 6): the player's car, controls, driving, the endless road, traffic and race audio.
-    // Races start from the garage with the host's `race` command until the garage starts them itself.
     public class RaceTests {
-        internal static GameRun InRace(string mode = "", System.Action inGarage = null, string dataDir = null) {
-            GameRun run = GameRun.InGarage(dataDir);
+        // A race started from the garage: Play, the mode, the world; one second after it has loaded.
+        internal static GameRun InRace(string mode = "", System.Action inGarage = null, string garage = "") {
+            UiMaster.showTouchSplash = false;
+            GameRun run = GameRun.InGarage();
             inGarage?.Invoke();
-            run.Do("race " + mode + "\nwait 1");
+            run.Do(garage);
+            run.Do("tap Play\ntap " + (mode.Contains("TWO_WAYS") ? "TwoWays" : "OneWay") + "\ntap " + (mode.Contains("WORLD_B") ? "WorldB" : "WorldA"));
+            for (int i = 0; i < 100 && EngineHost.ActiveScene != "race"; i++) run.Do("wait 0.1");
+            run.Do("wait 1");
             return run;
         }
 
@@ -31,14 +36,16 @@ namespace Tests {
 
         [Fact]
         public void TheChosenCarIsBuiltWithItsWheelsPaintAndSpecs() {
-            using GameRun run = InRace("", () => CarsResourcesContainer.instance.vehicleCreator =
-                new VehicleCreatorModule("Coupe", "SportWheels", "RedPaint", 85, 60, 60));
+            using GameRun run = InRace("", () => ProfileDataContainer.instance.addUserCash(7000),
+                "tap NextCar\nwait 1\ntap BuyCar\nwait 1\ntap PaintTab\nwait 1\ntap PaintSlotButton 2\nwait 1\ntap Buy\nwait 1\ntap WheelTab\nwait 1\ntap Wheel1\nwait 1\ntap Buy\nwait 1");
             BasePlayerCar car = Player;
             Assert.IsType<Vehicle>(car);
             Assert.Equal("PlayerVehicle", car.name);
             Assert.Null(car.GetComponent<Assets.Source.GarageSystem.Components.GarageCar>());
-            Assert.Equal(140, car.carData.maxhitpoints);
-            Assert.Equal(140, RaceMaster.instance.hitpoints);
+            Assert.Equal(120, car.carData.maxhitpoints);
+            Assert.Equal(120, RaceMaster.instance.hitpoints);
+            Assert.Equal(70, car.carSpecs.speed);
+            Assert.Equal("SportWheels", CarsResourcesContainer.instance.vehicleCreator.wheelResourceName);
             Assert.Equal(Color.red, car.carBody.vehicleMesh.material.color);
             var wheels = car.carWheels.axles.SelectMany(a => new[] { a.leftWheel, a.rightWheel }).ToList();
             Assert.Equal(new[] { "WheelFL", "WheelFR", "WheelRL", "WheelRR" }, wheels.Select(w => w.name));
