@@ -1,6 +1,5 @@
 // The race's assets: the tiles of two worlds, the traffic cars, the controls prefabs, the effects and
 // flares, the race's game data and the project's physics layers.
-using Assets.Source.Game.Race;
 using Assets.Source.InputControl.Base;
 using Assets.Source.InputControl.Components;
 using Assets.Source.InputSystem.Components;

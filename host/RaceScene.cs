@@ -82,7 +82,6 @@ namespace Host {
         static T Trigger<T>(string name, Transform parent, Vector3 position, Vector3 size) where T : Component {
             GameObject go = Obj(name, parent);
             go.transform.position = position;
-            if (typeof(T) == typeof(OppositeDirectionTrigger)) go.layer = GameAssets.OppositeLaneLayer;
             T t = Add<T>(go);
             go.GetComponent<BoxCollider>().size = size;
             return t;
