@@ -69,7 +69,8 @@ namespace Tests {
 
         [Fact]
         public void TiltControlsSteerByTheDevicesTilt() {
-            using GameRun run = InRace("", () => SettingsDataContainer.instance.inputType = SettingsDataContainer.INPUT_TYPE.TILT);
+            using GameRun run = InRace("", null, "tap OpenSettings\ntap ControlTilt\ntap CloseSettings");
+            Assert.Equal(SettingsDataContainer.INPUT_TYPE.TILT, SettingsDataContainer.instance.inputType);
             Assert.NotNull(Object.FindObjectOfType<AccelerometerControls>());
             Assert.Null(InputMaster.instance.steerLeftButton);
             run.Do("tilt 0.5\npress Gas\nwait 1");
