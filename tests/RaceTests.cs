@@ -118,6 +118,15 @@ namespace Tests {
         }
 
         [Fact]
+        public void EveryTileOfTheWorldCanBeLaid() {
+            using GameRun run = new GameRun();
+            var game = Host.GameAssets.game;
+            game.initializeContainer();
+            game.worldType = Assets.Source.DataControl.GameData.GameDataContainer.WORLD_TYPE.WORLD_A;
+            Assert.Equal(2, Enumerable.Range(0, 40).Select(_ => game.getTile().name).Distinct().Count());
+        }
+
+        [Fact]
         public void TrafficComesAtTheStartSpeedChangesLanesAndIsRecycled() {
             using GameRun run = InRace();
             run.Do("wait 4");

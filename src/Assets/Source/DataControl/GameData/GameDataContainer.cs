@@ -81,11 +81,9 @@ namespace Assets.Source.DataControl.GameData {
         public BaseTile getTile() {
             switch(worldType) {
                 case WORLD_TYPE.WORLD_A:
-                    // The int Range upper bound is exclusive, so with a length of 3 only indexes 0
-                    // and 1 are picked.
-                    return tilesWorldA_Prefabs[UnityEngine.Random.Range(0, tilesWorldA_Prefabs.Length - 1)];
+                    return tilesWorldA_Prefabs[UnityEngine.Random.Range(0, tilesWorldA_Prefabs.Length)];
                 case WORLD_TYPE.WORLD_B:
-                    return tilesWorldB_Prefabs[UnityEngine.Random.Range(0, tilesWorldB_Prefabs.Length - 1)];
+                    return tilesWorldB_Prefabs[UnityEngine.Random.Range(0, tilesWorldB_Prefabs.Length)];
             }
             // Reached only for a worldType outside the enum.
             return null;
