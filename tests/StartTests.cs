@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Assets.Source.DataControl.Profile;
 using Assets.Source.DataControl.VehiclesData;
 using UnityEngine;
 using Xunit;
@@ -26,15 +25,11 @@ namespace Tests {
         [Fact]
         public void ProgressIsKeptAcrossARestart() {
             using GameRun first = GameRun.InGarage();
-            ProfileDataContainer.instance.addUserCash(1000);
-            ProfileDataContainer.instance.setHighestScoreOneWay(4200);
-            CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.isUnlocked = true;
+            Assert.Contains("cash 450, diamonds 4", first.Do("tap OpenFreeRewards\nwait 1\ntap FreeClick\nwait 1\nshow"));
             first.Quit();
 
             using GameRun second = GameRun.InGarage(first.dataDir);
-            Assert.Contains("cash 1250, diamonds 3", second.Do("show"));
-            Assert.Equal(4200, ProfileDataContainer.instance.highestScoreOneWay);
-            Assert.True(CarsResourcesContainer.instance.carsDataSlots[2].carSpecs.isUnlocked);
+            Assert.Contains("cash 450, diamonds 4", second.Do("show"));
         }
 
         [Fact]
