@@ -138,8 +138,9 @@ namespace Host {
 
             // The garage's settings panel: its window is what the pause menu opens and the back key closes.
             ui.settingsPanel = GarageScene.SettingsPanel(canvas).settingsPanel;
-            // No language panel is built in the host yet: an empty one stands in its place.
+            // The language panel: the one language there is, reported when chosen.
             ui.languagePanel = Panel("LanguagePanel", canvas);
+            Add<LanguageTrack>(Captioned(Btn("English", ui.languagePanel.transform), "English").gameObject);
             ui.quitConfirm = Panel("QuitConfirm", canvas);
             ui.unpauser = Ui("Unpauser", canvas, false);
             Add<Unpauser>(ui.unpauser, u => {

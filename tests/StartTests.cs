@@ -24,8 +24,9 @@ namespace Tests {
 
         [Fact]
         public void ProgressIsKeptAcrossARestart() {
+            Assets.Source.UI.Master.UiMaster.showTouchSplash = true;
             using GameRun first = GameRun.InGarage();
-            Assert.Contains("cash 450, diamonds 4", first.Do("tap OpenFreeRewards\nwait 1\ntap FreeClick\nwait 1\nshow"));
+            Assert.Contains("cash 450, diamonds 4", first.Do("tap TapToStart\nwait 1\ntap OpenFreeRewards\nwait 1\ntap FreeClick\nwait 1\nshow"));
             first.Quit();
 
             using GameRun second = GameRun.InGarage(first.dataDir);
