@@ -41,6 +41,7 @@ namespace Tests {
             Assert.Equal(60, loaded.carsDataSlots[1].carSpecs.braking);
             Assert.True(loaded.wheelsDataSlots[1].wheelSpecs.isUnlocked);
             Assert.Equal("car1", loaded.vehicleCreator.bodyResourceName);
+            Directory.Delete(dir, true);
         }
     }
 }
