@@ -11,9 +11,8 @@ namespace Host {
             // A paint slot: its button, the colour swatch and the lock shown on a locked paint.
             Button paint = Btn("PaintSlotButton", null);
             Image swatch = Picture("Swatch", paint.transform);
-            Image lockIcon = Picture("Lock", paint.transform);
-            lockIcon.sprite = Sprite("Lock");
-            Add<PaintButton>(paint.gameObject, p => { p.paintImage = swatch; p.lockImage = lockIcon.gameObject; });
+            GameObject lockIcon = Icon("Lock", paint.transform, "Lock");
+            Add<PaintButton>(paint.gameObject, p => { p.paintImage = swatch; p.lockImage = lockIcon; });
             ui.paintSlotButton = paint.gameObject;
 
             Button upgrade = Btn("UpgradeButton", null);

@@ -218,17 +218,6 @@ namespace Host {
             return claim;
         }
 
-        static Button Caption(Button b, string text) {
-            Label("Label", b.transform, text);
-            return b;
-        }
-
-        static GameObject Icon(string name, Transform parent, string sprite) {
-            Image icon = Picture(name, parent);
-            icon.sprite = Sprite(sprite);
-            return icon.gameObject;
-        }
-
         // The speed, handling and braking bars (fill, limit marker, value) and the top speed.
         static void SpecsBars(Transform parent) {
             GameObject specs = Ui("SpecsBarPanel", parent);
@@ -290,9 +279,7 @@ namespace Host {
             Add<WheelPanelNew>(panel);
             for (int i = 0; i < GameAssets.cars.wheelsDataSlots.Length; i++) {
                 Button b = Caption(Btn("Wheel" + i, panel.transform, garage, "DoWheelSelect", i.ToString()), GameAssets.cars.wheelsDataSlots[i].slotName);
-                Image lockIcon = Picture("Lock", b.transform);
-                lockIcon.sprite = Sprite("Lock");
-                Add<UpdateWheelLockIcon>(lockIcon.gameObject, u => u.wheelIndex = i);
+                Add<UpdateWheelLockIcon>(Icon("Lock", b.transform, "Lock"), u => u.wheelIndex = i);
             }
             return panel;
         }

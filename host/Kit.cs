@@ -35,6 +35,19 @@ namespace Host {
 
         public static Image Picture(string name, Transform parent) => Add<Image>(Ui(name, parent));
 
+        // A picture showing a sprite of that name.
+        public static GameObject Icon(string name, Transform parent, string sprite) {
+            Image icon = Picture(name, parent);
+            icon.sprite = Sprite(sprite);
+            return icon.gameObject;
+        }
+
+        // A button's caption, so that `show` lists the button.
+        public static Button Caption(Button b, string text, string name = "Label") {
+            Label(name, b.transform, text);
+            return b;
+        }
+
         // A button whose onClick calls target.method(argument), as set in an inspector.
         public static Button Btn(string name, Transform parent, UnityEngine.Object target = null, string method = null, string argument = null) {
             GameObject go = Ui(name, parent);

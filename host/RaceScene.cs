@@ -23,7 +23,7 @@ using static Host.Kit;
 namespace Host {
     public static class RaceScene {
         // The lanes' centres, as the traffic cars know them, and where traffic comes in.
-        static readonly float[] lanes = { -5f, -1.75f, 1.75f, 5f };
+        public static readonly float[] lanes = { -5f, -1.75f, 1.75f, 5f };
         const float SpawnZ = 150;
 
         public static void Build() {
@@ -94,12 +94,6 @@ namespace Host {
             return t;
         }
 
-        // A button with its caption, so that `show` lists it.
-        static Button Captioned(Button b, string caption) {
-            Label("Caption", b.transform, caption);
-            return b;
-        }
-
         static GameObject Panel(string name, Transform parent, bool active = false) {
             GameObject go = Ui(name, parent, active);
             Add<Image>(go);
@@ -134,13 +128,13 @@ namespace Host {
 
             ui.controlsPanel = Ui("Controls", canvas);
             Make<InputMaster>("InputMaster", null, i => i.controlsPanel = ui.controlsPanel.transform);
-            ui.pauseMenuButton = Captioned(Btn("Pause", canvas, ui, "setPause"), "PAUSE").gameObject;
+            ui.pauseMenuButton = Caption(Btn("Pause", canvas, ui, "setPause"), "PAUSE", "Caption").gameObject;
 
             // The garage's settings panel: its window is what the pause menu opens and the back key closes.
             ui.settingsPanel = GarageScene.SettingsPanel(canvas).settingsPanel;
             // The language panel: the one language there is, reported when chosen.
             ui.languagePanel = Panel("LanguagePanel", canvas);
-            Add<LanguageTrack>(Captioned(Btn("English", ui.languagePanel.transform), "English").gameObject);
+            Add<LanguageTrack>(Caption(Btn("English", ui.languagePanel.transform), "English", "Caption").gameObject);
             ui.quitConfirm = Panel("QuitConfirm", canvas);
             ui.unpauser = Ui("Unpauser", canvas, false);
             Add<Unpauser>(ui.unpauser, u => {
@@ -151,17 +145,17 @@ namespace Host {
             ui.pauseMenuPanel = Panel("PauseMenu", canvas);
             Transform pause = ui.pauseMenuPanel.transform;
             Label("PauseTitle", pause, "PAUSED");
-            Button resume = Captioned(Btn("Resume", pause, ui.pauseMenuPanel, "SetActive", "false"), "RESUME");
+            Button resume = Caption(Btn("Resume", pause, ui.pauseMenuPanel, "SetActive", "false"), "RESUME", "Caption");
             Wire(resume.onClick, ui.unpauser, "SetActive", "true");
-            Captioned(Btn("OpenSettings", pause, ui.settingsPanel, "SetActive", "true"), "SETTINGS");
-            Captioned(Btn("Language", pause, ui.languagePanel, "SetActive", "true"), "LANGUAGE");
-            Captioned(Btn("Quit", pause, ui.quitConfirm, "SetActive", "true"), "QUIT");
+            Caption(Btn("OpenSettings", pause, ui.settingsPanel, "SetActive", "true"), "SETTINGS", "Caption");
+            Caption(Btn("Language", pause, ui.languagePanel, "SetActive", "true"), "LANGUAGE", "Caption");
+            Caption(Btn("Quit", pause, ui.quitConfirm, "SetActive", "true"), "QUIT", "Caption");
 
             GameObject scenes = Obj("ScenesMaster");
             ScenesMaster scenesMaster = Add<ScenesMaster>(scenes, s => s.loadingManager = StartScene.LoadingScreen(canvas));
             Label("QuitQuestion", ui.quitConfirm.transform, "Leave the race?");
-            Captioned(Btn("QuitYes", ui.quitConfirm.transform, scenesMaster, "loadGarageScene"), "YES");
-            Captioned(Btn("QuitNo", ui.quitConfirm.transform, ui.quitConfirm, "SetActive", "false"), "NO");
+            Caption(Btn("QuitYes", ui.quitConfirm.transform, scenesMaster, "loadGarageScene"), "YES", "Caption");
+            Caption(Btn("QuitNo", ui.quitConfirm.transform, ui.quitConfirm, "SetActive", "false"), "NO", "Caption");
 
             AddCashPanel store = BuildContinueOffer(canvas);
             GameObject killed = Ui("KilledPopup", canvas);
@@ -178,8 +172,8 @@ namespace Host {
                 d.onWatchNoOrExpiredDoFunction = new UnityEvent();
                 Label("DoubleRewardQuestion", d.window.transform, "Double your reward?");
                 d.timerbar = Bar("DoubleTimer", d.window.transform);
-                Captioned(Btn("DoubleYes", d.window.transform, d, "WatchYes"), "WATCH VIDEO");
-                Captioned(Btn("DoubleNo", d.window.transform, d, "WatchNo"), "NO THANKS");
+                Caption(Btn("DoubleYes", d.window.transform, d, "WatchYes"), "WATCH VIDEO", "Caption");
+                Caption(Btn("DoubleNo", d.window.transform, d, "WatchNo"), "NO THANKS", "Caption");
                 Wire(d.onWatchYesDoFunction, d.window, "SetActive", "false");
                 Wire(d.onWatchNoOrExpiredDoFunction, d.window, "SetActive", "false");
             });
@@ -207,8 +201,8 @@ namespace Host {
             Add<EventTrigger>(pay, t => t.triggers.Add(poverty));
             a.paydiabtn = Add<Button>(pay, b => { b.targetGraphic = pay.GetComponent<Image>(); Wire(b.onClick, a, "PayDiamonds"); });
             a.diacost = Label("DiamondCost", pay.transform);
-            a.watchvideobtn = Captioned(Btn("WatchVideo", w, a, "WatchYes"), "WATCH VIDEO");
-            Captioned(Btn("NoThanks", w, a, "WatchNo"), "NO THANKS");
+            a.watchvideobtn = Caption(Btn("WatchVideo", w, a, "WatchYes"), "WATCH VIDEO", "Caption");
+            Caption(Btn("NoThanks", w, a, "WatchNo"), "NO THANKS", "Caption");
             Wire(a.onWatchNoOrExpiredDoFunction, a.window, "SetActive", "false");
             Wire(a.onPreventAccidentDoFunction, a.window, "SetActive", "false");
             AddCashPanel store = GarageScene.StorePanel(canvas);
@@ -239,8 +233,8 @@ namespace Host {
                 g.otherbonuscash = Count("BonusCash");
                 g.totalCashRewardText = Label("TotalCash", p);
             });
-            Captioned(Btn("Restart", p, scenes, "loadRaceScene"), "RESTART");
-            Captioned(Btn("Garage", p, scenes, "loadGarageScene"), "GARAGE");
+            Caption(Btn("Restart", p, scenes, "loadRaceScene"), "RESTART", "Caption");
+            Caption(Btn("Garage", p, scenes, "loadGarageScene"), "GARAGE", "Caption");
             return panel;
         }
     }

@@ -14,15 +14,13 @@ namespace Tests {
     // reward. Where a job needs a car at a given place, the test keeps other traffic out (its start speed
     // out of reach) and lets one of the traffic master's pooled cars in there; the game's code does the rest.
     public class RaceScoringTests {
-        static readonly float[] lanes = { -5f, -1.75f, 1.75f, 5f };
-
         // Lets a pooled traffic car of steady speed in at x, z (driving back when asked, in two-way races).
         static TrafficCar CarAt(float x, float z, bool back = false) {
             GameObject go = TrafficMaster.instance.trafficCarsPool.First(c => !c.activeSelf
                 && c.GetComponent<TrafficCar>()._isDrivingBack == back && !c.GetComponent<TrafficCar>().isDrivingSpeedRandom);
             TrafficCar car = go.GetComponent<TrafficCar>();
             go.transform.position = new Vector3(x, 0, z);
-            car.currentLaneID = car.desiredLaneID = System.Array.FindIndex(lanes, l => Mathf.Abs(l - x) < 2);
+            car.currentLaneID = car.desiredLaneID = System.Array.FindIndex(Host.RaceScene.lanes, l => Mathf.Abs(l - x) < 2);
             go.SetActive(true);
             return car;
         }
