@@ -100,10 +100,12 @@ namespace Tests {
 
         [Fact]
         public void WheelsAreShownLockedFittedAndBought() {
-            using GameRun run = Garage(cash: 1500);
+            // The car wears a bought red paint, whose price must not stand on the wheels' buy button.
+            using GameRun run = Garage(cash: 2000);
+            run.Do("tap PaintTab\nwait 1\ntap PaintSlotButton 2\nwait 1\ntap Buy\nwait 1");
             string shown = run.Do("tap WheelTab\nwait 1\ntap Wheel1\nwait 1\nshow");
             Assert.Contains("Wheel1/Lock: [Lock]", shown);
-            Assert.Contains("car Hatchback, SportWheels", shown);
+            Assert.Contains("car Hatchback, SportWheels, RedPaint", shown);
             Assert.True(G.garageCars[0].wheelsRR[1].activeSelf && !G.garageCars[0].wheelsRR[0].activeSelf);
             Assert.Contains("Buy/UnlockPrice: 1500", shown);
 

@@ -118,14 +118,13 @@ namespace Assets.Source.UI
                 this.playButton.interactable = this._isCarUnlocked;
             }
 
-            // Paint price is written after wheel price, so when both are above zero the paint
-            // price is shown. When both are zero the text keeps its previous value.
-            if (wheelPrice > 0)
+            // The label shows the price of the locked item, the one the buy button buys.
+            if (!GarageMaster.instance.selectedWheelIsUnlocked)
             {
                 this.txtUnlockPrice.text = wheelPrice.ToString();
             }
 
-            if (paintPrice > 0)
+            if (!GarageMaster.instance.selectedPaintIsUnlocked)
             {
                 this.txtUnlockPrice.text = paintPrice.ToString();
             }
