@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Assets.Source.DataControl.CarsData.Components;
 using Assets.Source.DataControl.VehiclesData;
 using Assets.Source.Vehicles.Components;
@@ -41,6 +42,14 @@ namespace Tests {
             Assert.Equal(60, loaded.carsDataSlots[1].carSpecs.braking);
             Assert.True(loaded.wheelsDataSlots[1].wheelSpecs.isUnlocked);
             Assert.Equal("car1", loaded.vehicleCreator.bodyResourceName);
+
+            // Wheels and paints added since the save keep their state; the saved ones load.
+            CarsResourcesContainer grown = NewContainer();
+            grown.wheelsDataSlots = grown.wheelsDataSlots.Append(new WheelDataSlot()).ToArray();
+            grown.paintDataSlots = grown.paintDataSlots.Append(new PaintDataSlot()).ToArray();
+            grown.loadContainer();
+            Assert.True(grown.wheelsDataSlots[1].wheelSpecs.isUnlocked);
+            Assert.True(grown.carsDataSlots[1].carSpecs.isUnlocked);
             Directory.Delete(dir, true);
         }
     }

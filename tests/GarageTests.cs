@@ -113,6 +113,11 @@ namespace Tests {
             Assert.Contains("cash 250, diamonds 3", shown);
             Assert.DoesNotContain("Wheel1/Lock", shown);
             Assert.Contains("Wheel2/Lock", shown);
+
+            // A wheel pack or paint past the lists goes back to the first, and the garage goes on.
+            G.DoWheelSelect(3);
+            G.DoPaintSelect(4);
+            Assert.Contains("car Hatchback, SteelWheels, WhitePaint", run.Do("wait 1\nshow"));
         }
 
         [Fact]

@@ -126,9 +126,9 @@ namespace Assets.Source.GarageSystem
         /// </summary>
         public void OnDestroy()
         {
-            // The merchant is created in Start, so this relies on Start having run before the
-            // object is destroyed.
-            garageMerchant.Destroy();
+            // The merchant is created in Start; a duplicate destroyed in Awake has none.
+            if (garageMerchant != null)
+                garageMerchant.Destroy();
         }
 
         /// <summary>
@@ -154,8 +154,11 @@ namespace Assets.Source.GarageSystem
         /// </summary>
         public void Update()
         {
-            // Validate selections.
+            // Validate selections. Wheel and paint indices past their lists go back to 0 before the
+            // sync reads them.
             ValidateCarIndex(ref carSelectionIndex, garageCars);
+            if (wheelsSelectionIndex >= garageCars[0].wheelsFL.Count) wheelsSelectionIndex = 0;
+            if (paintSelectionIndex >= paintsObjects.Count) paintSelectionIndex = 0;
 
             // Synchronizing garage every frame.
             synchronizeGarage();                        

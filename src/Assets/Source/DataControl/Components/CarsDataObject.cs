@@ -74,11 +74,10 @@ namespace Assets.Source.DataControl.Components {
         }
 
         /// <summary>
-        /// Unlike the car version this walks the scene array, so a scene with more wheels than were
-        /// saved throws.
+        /// Walks the slots both the scene and the save hold; wheels added since keep their state.
         /// </summary>
         public void recreateWheelsDataSlots(ref WheelDataSlot[] wheelsDataSlotsRef) {
-            for (byte i = 0; i < wheelsDataSlotsRef.Length; i++) {
+            for (byte i = 0; i < wheelsDataSlotsRef.Length && i < wheelsSpecifications.Length; i++) {
                 wheelsDataSlotsRef[i].wheelSpecs = wheelsSpecifications[i];
             }
         }
@@ -99,10 +98,10 @@ namespace Assets.Source.DataControl.Components {
         }
 
         /// <summary>
-        /// Walks the scene array as well, so adding paint slots after a save makes this load fail.
+        /// Walks the slots both the scene and the save hold, as the wheels do.
         /// </summary>
         public void recreatePaintsDataSlots(ref PaintDataSlot[] paintsDataSlotsRef) {
-            for(byte i = 0; i < paintsDataSlotsRef.Length; i++) {
+            for(byte i = 0; i < paintsDataSlotsRef.Length && i < paintsSpecification.Length; i++) {
                 paintsDataSlotsRef[i].paintSpecs = paintsSpecification[i];
             }
         }
