@@ -48,6 +48,7 @@ public class RewardDoubler : MonoBehaviour {
 	public void WatchNo() {
 		// Popup must have set OnDoneFn before this runs, including when it is reached through the
 		// timeout.
+		clickyes = false;
 		OnDoneFn(false);
 		interallyactive = false;
 

@@ -53,6 +53,9 @@ namespace Tests {
             Assert.Same(car, TrafficMaster.instance.playerCarReference);
             Assert.Same(car, Object.FindObjectOfType<UiRaceMaster>().playerCar);
             Assert.Equal("PlayerVehicleTag", car.tag);
+            // The Sedan's first shift point lies above the lowest speed: braking goes back to first gear.
+            run.Do("press Brake\nwait 8");
+            Assert.Equal(1, car.CurrentRealGear);
         }
 
         [Fact]
@@ -63,6 +66,10 @@ namespace Tests {
             Assert.Same(controls.gasButton, InputMaster.instance.gasButton);
             run.Do("press SteerRight\nwait 1");
             Assert.Equal(1f, InputMaster.instance.control.steerInput, 2);
+            // The front wheels turn off the car's own heading, which the steering yaws too.
+            Transform wheel = Player.carWheels.axles.First(a => a.axleType == Axle.AXLE.FRONT).leftWheel.rootTransform;
+            Assert.Equal(5f, Player.transform.eulerAngles.y, 2);
+            Assert.Equal(25f, wheel.eulerAngles.y, 2);
             run.Do("release SteerRight\npress SteerLeft\nwait 2");
             Assert.Equal(-1f, InputMaster.instance.control.steerInput, 2);
         }

@@ -24,8 +24,8 @@ namespace Assets.Source.Game.Components
                     : speed >= GameData.requiredSpeedForHypersonic ? GameData.multiplierScoreSpeedForHypersonic
                     : speed >= GameData.requiredSpeedForSupersonic ? GameData.multiplierScoreSpeedForSupersonic
                     : speed >= GameData.requiredSpeedForSpeeding ? GameData.multiplierScoreSpeedForSpeeding : GameData.multiplierScoreSpeedForWarmup;
-                // Score grows with time at any speed: 10 per second times the multiplier. For
-                // example, multiplier 2 over 3 s gives 60.
+                // Score grows 10 per second times the multiplier, which is 0 below the speeding
+                // speed. For example, multiplier 2 over 3 s gives 60.
                 _highSpeedScore += _scoreIncrementValue * Time.deltaTime * RaceMaster.instance.highspeedscoremultiplier;
 
                 // Time at 40 or above is counted apart from the score.

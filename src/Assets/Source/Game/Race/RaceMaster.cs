@@ -203,6 +203,13 @@ namespace Assets.Source.Game.Race
 			unsubscribe();
 		}
 
+        public void OnDestroy()
+		{
+			// The shake tween is not auto-killed, so it goes with the race master.
+			if (camtween != null)
+				camtween.Kill();
+		}
+
 
 
 		public void Awake()
@@ -534,10 +541,9 @@ namespace Assets.Source.Game.Race
 
 		private IEnumerator gameOver()
 		{
-            // The IsGameOn check stops a second game over from running. While the wait is pending,
-            // though, IsGameOn is still true, so more accidents in those 4 seconds start extra
-            // coroutines.
-            if (IsGameOn)
+            // The checks stop a second game over from running, also while the 4-second wait of the
+            // first is pending.
+            if (IsGameOn && !gameEndingSoon)
             {
                 Debug.Log("<b><color=red>Game over!</color></b>");
 

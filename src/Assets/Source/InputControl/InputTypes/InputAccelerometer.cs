@@ -39,8 +39,9 @@ namespace Assets.Source.InputControl.InputTypes {
             bool isOpponentOutOfGame = RaceMaster.instance.gameEndingSoon;
             bool isGameOn = RaceMaster.instance.IsGameOn;
 
-            // When this fails, the previous driveInput, steerInput and horn values are kept, not
-            // zeroed.
+            // When this fails, the previous driveInput and steerInput values are kept, not zeroed;
+            // the horn is down only on its click frame.
+            isUsingHorn = false;
             if (isPlayerInputIsEnabled && !isOpponentOutOfGame && isGameOn) {
                 // Update horn
                 isUsingHorn = InputMaster.instance.hornButton.getButtonDown();

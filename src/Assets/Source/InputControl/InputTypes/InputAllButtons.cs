@@ -33,7 +33,8 @@ namespace Assets.Source.InputControl.InputTypes
         public override void updateInput()
         {
             // While time is nearly stopped or the race is not running, nothing updates and the
-            // last values are kept.
+            // last values are kept, but for the horn, down only on its click frame.
+            isUsingHorn = false;
             if (Time.timeScale > 0.01f && !RaceMaster.instance.gameEndingSoon && RaceMaster.instance.IsGameOn)
             {
                 isUsingHorn = InputMaster.instance.hornButton.getButtonDown();

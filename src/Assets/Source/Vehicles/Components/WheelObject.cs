@@ -114,10 +114,10 @@ namespace Assets.Source.Vehicles.Components
             _time = Time.deltaTime;
             wheelTurn.y = turnAmount;
             // The current z is kept and x is always 0, so only the yaw is replaced.
-            wheelTurn.z = rootTransform.rotation.eulerAngles.z;
-            // Sets the world rotation outright, so turnAmount is an absolute yaw, not a per-frame
-            // delta.
-            rootTransform.rotation = Quaternion.Euler(wheelTurn);
+            wheelTurn.z = rootTransform.localRotation.eulerAngles.z;
+            // Sets the rotation relative to the car outright, so turnAmount is an absolute yaw
+            // off the car's heading, not a per-frame delta.
+            rootTransform.localRotation = Quaternion.Euler(wheelTurn);
         }
 
         #endregion

@@ -67,9 +67,9 @@ namespace Assets.Source.Vehicles.Modules {
             float actualRealSpeed = master.carDashboard.actualRealSpeed;
 
             for (byte i = 0; i < changeGear; i++) {
-                // Gear changes only strictly between two shift points; below the first, on a point
-                // or above the last, it keeps its value.
-                if (i > 0 && actualRealSpeed > _changeGearRealSpeedValues[i - 1] 
+                // Gear changes strictly below the first shift point or between two of them; on a
+                // point or above the last, it keeps its value.
+                if ((i == 0 || actualRealSpeed > _changeGearRealSpeedValues[i - 1])
                     && actualRealSpeed < _changeGearRealSpeedValues[i]) {
                     // Real gear counts from 1, raw gear from 0.
                     master.CurrentRealGear = (byte)(i + 1);

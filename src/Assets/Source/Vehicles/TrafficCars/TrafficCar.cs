@@ -801,6 +801,7 @@ namespace Assets.Source.Vehicles.TrafficCars
                 {
                     return true;
                 }
+                return false;
             }
             else if (inRange.Length > 1)
                 return false;
