@@ -110,8 +110,11 @@ public class AdManager : MonoBehaviour {
         }
 
         // Banner ad
-        Adunion4Unity.Instance.preloadBannerAd();
-        Adunion4Unity.Instance.showBannerAd(7);
+        if (isAdsEnabled == true)
+        {
+            Adunion4Unity.Instance.preloadBannerAd();
+            Adunion4Unity.Instance.showBannerAd(7);
+        }
     }
 
     void Update()

@@ -84,6 +84,8 @@ public class AskForRatingModule : MonoBehaviour {
             // WaitForSeconds runs on scaled time, so seconds spent with timeScale 0, such as
             // during the accident prompt, are not counted.
             secondElapsed = secondElapsed + 1;
+            // Kept as it is counted: a suspended app may be killed without OnDestroy.
+            PlayerPrefs.SetInt("AskForRatingSecondsElapsed", secondElapsed);
             if (secondElapsed >= MINIMUM_PLAYTIME_SEC)
             {
                 ratingIsAvailable = true;
@@ -94,7 +96,7 @@ public class AskForRatingModule : MonoBehaviour {
 
     void OnDestroy()
     {
-        // Elapsed seconds are written to PlayerPrefs only here.
+        // Elapsed seconds are written to PlayerPrefs each counted second and here.
         PlayerPrefs.SetInt("AskForRatingSecondsElapsed", secondElapsed);
     }
 

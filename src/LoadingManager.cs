@@ -117,6 +117,8 @@ public class LoadingManager : MonoBehaviour
                     processLabel.text = displayProgress.ToString("0") + "%";
                     yield return new WaitForEndOfFrame();
                 }
+                // Once the bar has caught up, the loop waits a frame for the load to move on.
+                yield return new WaitForEndOfFrame();
             }
 
             //let it get some frames first before transitioning

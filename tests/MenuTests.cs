@@ -244,6 +244,8 @@ namespace Tests {
             using GameRun run = Menu();
             ProfileDataContainer.instance.addUserCash(10000);
             Assert.DoesNotContain("RatingPanel", run.Do("tap NextCar\nwait 1\ntap BuyCar\nwait 1\nshow"));
+            // The play time is kept as it is counted, not only when the module is destroyed.
+            Assert.True(PlayerPrefs.GetInt("AskForRatingSecondsElapsed") > 0);
         }
 
         [Fact]
@@ -256,7 +258,10 @@ namespace Tests {
             Assert.Contains("QuitPanel/Message", run.Do("key Escape\nkey Escape\nwait 1\nshow"));
             Assert.DoesNotContain("QuitPanel", run.Do("key Escape\nwait 1\nshow"));
             int shownAds = HZInterstitialAd.shown;
-            run.Do("key Escape\nwait 1\ntap QuitYes\nwait 1");
+            run.Do("key Escape\nwait 1");
+            // Quitting does not wait on a paused clock.
+            Time.timeScale = 0;
+            run.Do("tap QuitYes\nwait 1");
             Assert.True(run.game.Quit);
             Assert.Equal(shownAds + 1, HZInterstitialAd.shown);
         }

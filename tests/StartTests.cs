@@ -23,6 +23,19 @@ namespace Tests {
         }
 
         [Fact]
+        public void StoredAdsOffShowNoBanner() {
+            Adunion4Unity.Instance.bannerLoaded = false;
+            string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+            PlayerPrefs.SetInt("adsdisabled", 1);
+            using GameRun run = new GameRun(dir);
+            run.Do("wait 1");
+            Assert.False(AdManager.isAdsEnabled);
+            Assert.False(Adunion4Unity.Instance.bannerLoaded);
+            AdManager.isAdsEnabled = true;
+        }
+
+        [Fact]
         public void ProgressIsKeptAcrossARestart() {
             Assets.Source.UI.Master.UiMaster.showTouchSplash = true;
             using GameRun first = GameRun.InGarage();

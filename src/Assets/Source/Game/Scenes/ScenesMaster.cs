@@ -91,6 +91,8 @@ namespace Assets.Source.Game.Scenes
                 // The flag is never cleared, so later quitGame calls are ignored once quitting has
                 // started.
                 isquitting = !isquitting;
+                // As before a load, a quit chosen while paused does not wait on a frozen clock.
+                Time.timeScale = 1.0f;
                 StartCoroutine(ReallyQuit());
             }
         }
@@ -98,8 +100,8 @@ namespace Assets.Source.Game.Scenes
         IEnumerator ReallyQuit()
         {
             AdManager.Instance.DisplayInterstitialAd();
-            // Gives the ad 0.3 seconds of real time (scaled by Time.timeScale) before the
-            // application quits.
+            // Gives the ad 0.3 seconds before the application quits; quitGame has set the time
+            // scale back to 1.
             yield return new WaitForSeconds(0.3f);
             Application.Quit();
         }
