@@ -24,11 +24,11 @@ namespace Tests {
 
         [Fact]
         public void StoredAdsOffShowNoBanner() {
-            Adunion4Unity.Instance.bannerLoaded = false;
-            string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-            System.Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+            using GameRun first = new GameRun();
             PlayerPrefs.SetInt("adsdisabled", 1);
-            using GameRun run = new GameRun(dir);
+            first.Quit();
+            Adunion4Unity.Instance.bannerLoaded = false;
+            using GameRun run = new GameRun(first.dataDir);
             run.Do("wait 1");
             Assert.False(AdManager.isAdsEnabled);
             Assert.False(Adunion4Unity.Instance.bannerLoaded);
