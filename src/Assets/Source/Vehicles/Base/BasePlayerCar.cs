@@ -14,6 +14,7 @@ using Assets.Source.DataControl.AudioData;
 using Assets.Source.Game.Race;
 using Assets.Source.DataControl.SettingsData;
 using UnityEngine;
+using Assets.Source.DataControl.Components;
 
 namespace Assets.Source.Vehicles.Base
 {
@@ -250,7 +251,7 @@ namespace Assets.Source.Vehicles.Base
             // OvertakeTrigger compares against this exact tag string, so renaming it stops
             // overtake scoring.
             cGameObject.tag = "PlayerVehicleTag";
-            cGameObject.layer = 10;
+            cGameObject.layer = Constants.LAYER_PLAYER_NUM;
         }
 
         protected void initializePhysics()
@@ -266,8 +267,8 @@ namespace Assets.Source.Vehicles.Base
 
         protected void initializeWheels()
         {
-            var wheelCount = (byte) carWheels.axles.Count;
-            if (wheelCount == 0)
+            var axleCount = (byte) carWheels.axles.Count;
+            if (axleCount == 0)
                 Debug.LogError("Axles list is null");
 
             carWheels.axles.ForEach(a =>
@@ -275,7 +276,6 @@ namespace Assets.Source.Vehicles.Base
                 if (a.leftWheel == null || a.rightWheel == null)
                 {
                     Debug.LogError("Some wheels in axles are null");
-                    return;
                 }
             });
         }
@@ -302,7 +302,7 @@ namespace Assets.Source.Vehicles.Base
                 var go = Instantiate(RaceMaster.instance.brakeFlarePrefab);
                 var parent = carLights.carStopLights.transform.GetChild(i);
 
-                go.transform.SetParent(parent.transform);
+                go.transform.SetParent(parent);
                 // One flare is placed under each child of the stop lights, offset slightly up and
                 // back.
                 go.transform.localPosition = new Vector3(0f, 0.02f, -0.02f);
@@ -381,8 +381,6 @@ namespace Assets.Source.Vehicles.Base
 
                 for (int j = 0; j < modulesCount; j++)
                 {
-                    var module = modules[j];
-
                     modules[j].updateModule(_controls);
                 }
             }

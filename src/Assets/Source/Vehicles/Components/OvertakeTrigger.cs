@@ -37,10 +37,10 @@ namespace Assets.Source.Vehicles.Components
             reenableTrigger();
         }
 
-        public void OnTriggerEnter(Collider player)
+        public void OnTriggerEnter(Collider other)
         {
             // This must match the tag set by BasePlayerCar.
-            if (player.tag == "PlayerVehicleTag")
+            if (other.tag == "PlayerVehicleTag")
             {
                 if (!_wasTriggered)
                 {

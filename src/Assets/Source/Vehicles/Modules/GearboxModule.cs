@@ -42,8 +42,6 @@ namespace Assets.Source.Vehicles.Modules {
         public void initializeModule() {
 			master.IsChangingGear = false;
 
-            float horseLag = 2.2f;
-
 			master.GearRatios = GameDataContainer.instance.gearsRatios;
 
             byte gearsLength = (byte)master.GearRatios.Length;
@@ -55,18 +53,18 @@ namespace Assets.Source.Vehicles.Modules {
             for (byte i = 0; i < gearsLength; i++) {
                 _changeGearRawSpeedValues[i] = _gearFraction * (i + 1);
 
-                // Real shift points add up each raw step times horseLag, so the last equals 2.2
-                // times top speed. Example: 44, 132, 264, 440.
-                if (i == 0) _changeGearRealSpeedValues[i] = _changeGearRawSpeedValues[i] * horseLag;
-                else _changeGearRealSpeedValues[i] = _changeGearRawSpeedValues[i] * horseLag + _changeGearRealSpeedValues[i - 1];
+                // Real shift points add up each raw step times the raw-to-real speed multiplier, so
+                // the last equals 2.2 times top speed. Example: 44, 132, 264, 440.
+                if (i == 0) _changeGearRealSpeedValues[i] = _changeGearRawSpeedValues[i] * GameData.rawToRealSpeedMultiplier;
+                else _changeGearRealSpeedValues[i] = _changeGearRawSpeedValues[i] * GameData.rawToRealSpeedMultiplier + _changeGearRealSpeedValues[i - 1];
             }
         }
 
         private void updateCurrentGear() {
-            byte changeGear = (byte)master.GearRatios.Length;
+            byte gearsLength = (byte)master.GearRatios.Length;
             float actualRealSpeed = master.carDashboard.actualRealSpeed;
 
-            for (byte i = 0; i < changeGear; i++) {
+            for (byte i = 0; i < gearsLength; i++) {
                 // Gear changes strictly below the first shift point or between two of them; on a
                 // point or above the last, it keeps its value.
                 if ((i == 0 || actualRealSpeed > _changeGearRealSpeedValues[i - 1])
@@ -82,13 +80,12 @@ namespace Assets.Source.Vehicles.Modules {
         /// Splits top speed into 1+2+...+n parts, so gear k's raw step is k parts and all steps add
         /// up to MaximalRawCarSpeed. Example: 4 gears at 200 gives sum 10, fraction 20.
         /// </summary>
-        private float getGearFraction(float[] _gearRatios) {
-			byte gearsLength = (byte)_gearRatios.Length;
+        private float getGearFraction(float[] gearRatios) {
+			byte gearsLength = (byte)gearRatios.Length;
             byte sum = 0;
             for (byte i = 1; i < gearsLength + 1; i++) sum += i;
 
-            float resultFraction = (float)master.MaximalRawCarSpeed / (float)sum;
-			return resultFraction;
+			return (float)master.MaximalRawCarSpeed / sum;
         }
 
 		public IEnumerator changeGear() {

@@ -148,7 +148,7 @@ namespace Assets.Source.Vehicles.Modules{
         public void initializeModule()
         {
             // Both the floor used by restrictCurrentSpeed and the starting speed set below.
-            _minRawSpeed = 6.8181815f;
+            _minRawSpeed = GameData.playerMinSpeed / GameData.rawToRealSpeedMultiplier;
             master.MaximalRawCarSpeed = master.carData.speedLimitVal;
             _speedMinTargetVal = GameDataContainer.instance.minSpeedMappedApplyVal;
             _speedMaxTargetVal = GameDataContainer.instance.maxSpeedMappedApplyVal;
@@ -177,7 +177,7 @@ namespace Assets.Source.Vehicles.Modules{
         public float getRealDrivingSpeed()
         {
             // Real speed is raw times 2.2. Example: raw 30 gives 66.
-            return master.RawDrivingSpeed * 2.2f;
+            return master.RawDrivingSpeed * GameData.rawToRealSpeedMultiplier;
         }
         #endregion
         #region Private Methods
@@ -202,7 +202,7 @@ namespace Assets.Source.Vehicles.Modules{
             // throttle below raw 20.2. driveInput is written back, so later readers of this
             // Controls see 1.
             if (!master.IsBraking &&
-                 master.RawDrivingSpeed < ((master.carData.cruisespeed / 2.2f) + 0.2f))
+                 master.RawDrivingSpeed < ((master.carData.cruisespeed / GameData.rawToRealSpeedMultiplier) + 0.2f))
             {
                 control.driveInput = 1;
             }
@@ -213,7 +213,7 @@ namespace Assets.Source.Vehicles.Modules{
 
             // CurrentRawGear must be a valid index into GearRatios; this is read even while
             // changing gear.
-            var gearRatio = master.GearRatios[(int)master.CurrentRawGear];
+            var gearRatio = master.GearRatios[master.CurrentRawGear];
 
             // During a gear change neither throttle nor brake applies; nitro and the drop speed
             // still do.
@@ -245,7 +245,7 @@ namespace Assets.Source.Vehicles.Modules{
                 {
                     RaceMaster.instance.nitroAvailable = false;
                     // This module never decrements nitroCdTimer and never turns nitroOn off.
-                    RaceMaster.instance.nitroCdTimer = 20;
+                    RaceMaster.instance.nitroCdTimer = GameData.nitroCooldown;
 
                     if (RaceMaster.instance.camtween == null)
                     {
@@ -292,7 +292,7 @@ namespace Assets.Source.Vehicles.Modules{
             {
                 // Ceiling factor is 1 + 0.05 times nitroTimer. Example: nitroTimer 10 gives 1.5,
                 // so a 30 ceiling becomes 45.
-                var boostStat = RaceMaster.instance.nitroTimer / 10f;
+                var boostStat = RaceMaster.instance.nitroTimer / GameData.nitroDuration;
                 var boostVal = 1 + 0.5f * boostStat;
 
                 if (master.RawDrivingSpeed > master.MaximalRawCarSpeed * boostVal)

@@ -1,3 +1,4 @@
+using Assets.Source.DataControl.Components;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.DataControl.SettingsData;
 using Assets.Source.Game.Components;
@@ -84,10 +85,10 @@ namespace Assets.Source.Vehicles.TrafficCars
         private float _currentRawDrivingSpeed = 0;
         private float _movingPosValue = 0;
         private float _tileMoveSpeed = 0;
-        private float _initialRealDrivingSpeed = 0;
+        private float _initialRawDrivingSpeed = 0;
         public bool _isDrivingBack = false;
 
-        private float changeLaneStartDelay = 2f;
+        private float changeLaneStartDelay = GameData.changeLaneStartDelay;
 
         [ShowOnly]
         public bool isCarAlive = true;
@@ -129,7 +130,7 @@ namespace Assets.Source.Vehicles.TrafficCars
         {
             initializeReferences();
             initializeTrafficCar();
-            determinedChangeLaneTime = UnityEngine.Random.Range(6f, 16f);
+            determinedChangeLaneTime = UnityEngine.Random.Range(GameData.changeLaneSecMin, GameData.changeLaneSecMax);
         }
 
         // Update is called once per frame
@@ -148,11 +149,11 @@ namespace Assets.Source.Vehicles.TrafficCars
                 if (changeLaneTimer > determinedChangeLaneTime)
                 {
                     changeLaneTimer = 0f;
-                    determinedChangeLaneTime = UnityEngine.Random.Range(6f, 16f);
+                    determinedChangeLaneTime = UnityEngine.Random.Range(GameData.changeLaneSecMin, GameData.changeLaneSecMax);
                     // Each expired interval gives a 30% chance of starting a lane change. The
                     // other 70% wait another 6..16 s.
-                    float blikeValue = UnityEngine.Random.Range(0f, 1f);
-                    if (desiredLaneID == currentLaneID && 0.3f > blikeValue)
+                    float laneChangeRoll = UnityEngine.Random.Range(0f, 1f);
+                    if (desiredLaneID == currentLaneID && GameData.changeLaneChance > laneChangeRoll)
                     {
                         // In two-way mode, back-driving cars only swap between lanes 0 and 1, and
                         // forward cars only between lanes 2 and 3. This keeps each direction on
@@ -216,7 +217,7 @@ namespace Assets.Source.Vehicles.TrafficCars
                         {
                             // 0.8 units per second sideways. For example, lane 1 to lane 2 is 3.5
                             // units, which takes about 4.4 s.
-                            transform.position = new Vector3(transform.position.x - 0.8f * Time.deltaTime, transform.position.y, transform.position.z);
+                            transform.position = new Vector3(transform.position.x - GameData.changelanespeed * Time.deltaTime, transform.position.y, transform.position.z);
                             // Snaps to the lane centre once the step overshoots, so x never drifts
                             // past the target, and only then commits the new lane.
                             if (transform.position.x < lanex[desiredLaneID])
@@ -245,7 +246,7 @@ namespace Assets.Source.Vehicles.TrafficCars
 
                         if (!_isObstacleRight && changeLaneStartDelayTimer <= 0f)
                         {
-                            transform.position = new Vector3(transform.position.x + 0.8f * Time.deltaTime, transform.position.y, transform.position.z);
+                            transform.position = new Vector3(transform.position.x + GameData.changelanespeed * Time.deltaTime, transform.position.y, transform.position.z);
                             if (transform.position.x > lanex[desiredLaneID])
                             {
                                 transform.position = new Vector3(lanex[desiredLaneID], transform.position.y, transform.position.z);
@@ -272,14 +273,14 @@ namespace Assets.Source.Vehicles.TrafficCars
             }
         }
 
-        public void OnCollisionStay(Collision player)
+        public void OnCollisionStay(Collision collision)
         {
-            handlePlayerRepel(player.collider);
+            handlePlayerRepel(collision.collider);
         }
 
-        public void OnCollisionEnter(Collision player)
+        public void OnCollisionEnter(Collision collision)
         {
-            handlePlayerCollision(player.collider);
+            handlePlayerCollision(collision.collider);
         }
 
         public void OnDrawGizmos()
@@ -315,14 +316,14 @@ namespace Assets.Source.Vehicles.TrafficCars
             }
 
 
-            GameObject obj = Instantiate(RaceMaster.instance.signalFlarePrefab);
-            obj.transform.SetParent(carLeftTurnLight.transform);
+            GameObject signalFlare = Instantiate(RaceMaster.instance.signalFlarePrefab);
+            signalFlare.transform.SetParent(carLeftTurnLight.transform);
             // The signal flares sit 0.1 back along local z from each turn-light object.
-            obj.transform.localPosition = new Vector3(0f, 0f, -0.1f);
+            signalFlare.transform.localPosition = new Vector3(0f, 0f, -0.1f);
 
-            obj = Instantiate(RaceMaster.instance.signalFlarePrefab);
-            obj.transform.SetParent(carRightTurnLight.transform);
-            obj.transform.localPosition = new Vector3(0f, 0f, -0.1f);
+            signalFlare = Instantiate(RaceMaster.instance.signalFlarePrefab);
+            signalFlare.transform.SetParent(carRightTurnLight.transform);
+            signalFlare.transform.localPosition = new Vector3(0f, 0f, -0.1f);
 
         }
 
@@ -331,22 +332,22 @@ namespace Assets.Source.Vehicles.TrafficCars
         public void ResetTrafficCar()
         {
             // Base raw speed. With random speed enabled the range is about 7.27..12.73.
-            CurrentRawDrivingSpeed = 9.090909f;
+            CurrentRawDrivingSpeed = GameData.enemyDrivingSpeed / GameData.rawToRealSpeedMultiplier;
             if (isDrivingSpeedRandom)
             {
-                CurrentRawDrivingSpeed *= UnityEngine.Random.Range(0.8f, 1.4f);
+                CurrentRawDrivingSpeed *= UnityEngine.Random.Range(GameData.enemyDrivingSpeedRandLow, GameData.enemyDrivingSpeedRandHigh);
             }
 
             // Captured before the player-speed bonus. After braking, acceleration only brings the
             // car back up to this base value, not to the boosted speed.
-            _initialRealDrivingSpeed = CurrentRawDrivingSpeed;
+            _initialRawDrivingSpeed = CurrentRawDrivingSpeed;
 
             if (!_isDrivingBack)
             {
                 cTransform.rotation = Quaternion.Euler(Vector3.zero);
                 // Forward cars start with 20% of the player's raw speed added. For example, a
                 // player at 20 adds 4.
-                CurrentRawDrivingSpeed += 0.2f * playerCarReference.RawDrivingSpeed;
+                CurrentRawDrivingSpeed += GameData.enemySpeedStealPercent * playerCarReference.RawDrivingSpeed;
             }
             else
                 cTransform.rotation = Quaternion.Euler(_backDriveRotationDir);
@@ -389,7 +390,7 @@ namespace Assets.Source.Vehicles.TrafficCars
             // fetch it.
             if (GetComponent<Knockback>() == null)
             {
-                Knockback knockbackComponent = gameObject.AddComponent<Knockback>();
+                gameObject.AddComponent<Knockback>();
             }
             ResetTrafficCar();
         }
@@ -458,7 +459,7 @@ namespace Assets.Source.Vehicles.TrafficCars
 
             // A car close behind lifts the brake once speed is at or below base, so a stopped car
             // does not block the one pushing it.
-            if (_isObstacleBehind && value <= _initialRealDrivingSpeed)
+            if (_isObstacleBehind && value <= _initialRawDrivingSpeed)
                 _isBraking = false;
 
             if (!_isObstacleInFront && !_isObstacleBehind && isCarAlive)
@@ -470,7 +471,7 @@ namespace Assets.Source.Vehicles.TrafficCars
 
             // Accelerates at 5 units/s² only while at or below base. A car still above base from
             // the spawn bonus keeps that speed.
-            if (!_isBraking && value <= _initialRealDrivingSpeed)
+            if (!_isBraking && value <= _initialRawDrivingSpeed)
                 value += (Time.deltaTime * accelIntensity);
         }
 
@@ -504,24 +505,24 @@ namespace Assets.Source.Vehicles.TrafficCars
 
             // Two side probes 2 units ahead and 2 units behind the car's centre, each reaching 4
             // units. A hit on either one blocks that side.
-            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, 2f), _rayLeftDirection * 4);
-            if (Physics.Raycast(_ray, out hit, 4f, 9216))
+            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, GameData.carLength), _rayLeftDirection * GameData.leftRightRaysDistance);
+            if (Physics.Raycast(_ray, out hit, GameData.leftRightRaysDistance, Constants.COLLISION_LAYER_MASK))
             {
                 result = true;
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.red);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.red);
             }
             else
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.green);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.green);
             
 
-            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, -2f), _rayLeftDirection * 4);
-            if (Physics.Raycast(_ray, out hit, 4f, 9216))
+            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, -GameData.carLength), _rayLeftDirection * GameData.leftRightRaysDistance);
+            if (Physics.Raycast(_ray, out hit, GameData.leftRightRaysDistance, Constants.COLLISION_LAYER_MASK))
             {
                 result = true;
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.red);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.red);
             }
             else
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.green);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.green);
 
             return result;
         }
@@ -531,24 +532,24 @@ namespace Assets.Source.Vehicles.TrafficCars
             RaycastHit hit;
             bool result = false;
 
-            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, 2f), _rayRightDirection * 4);
-            if (Physics.Raycast(_ray, out hit, 4f, 9216))
+            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, GameData.carLength), _rayRightDirection * GameData.leftRightRaysDistance);
+            if (Physics.Raycast(_ray, out hit, GameData.leftRightRaysDistance, Constants.COLLISION_LAYER_MASK))
             {
                 result = true;
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.red);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.red);
             }
             else
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.green);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.green);
 
 
-            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, -2f), _rayRightDirection * 4);
-            if (Physics.Raycast(_ray, out hit, 4f, 9216))
+            _ray = new Ray(_rayOrigin + new Vector3(0f, 0f, -GameData.carLength), _rayRightDirection * GameData.leftRightRaysDistance);
+            if (Physics.Raycast(_ray, out hit, GameData.leftRightRaysDistance, Constants.COLLISION_LAYER_MASK))
             {
                 result = true;
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.red);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.red);
             }
             else
-                Debug.DrawRay(_ray.origin, _ray.direction * 4, Color.green);
+                Debug.DrawRay(_ray.origin, _ray.direction * GameData.leftRightRaysDistance, Color.green);
 
             return result;
         }
@@ -579,26 +580,26 @@ namespace Assets.Source.Vehicles.TrafficCars
                 bool frontStatus = false;
                 // Two parallel probes offset ±0.3 in x, each reaching 14 units. Either one hitting
                 // counts as an obstacle.
-                _ray = new Ray(_rayOrigin + new Vector3(0.3f, 0f, 0f), _rayFrontDirection * 14f);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(GameData.carThickness, 0f, 0f), _rayFrontDirection * GameData.frontBackRaysDistance);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     frontStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayFrontDirection * 14f, Color.green);
+                    Debug.DrawRay(_ray.origin, _rayFrontDirection * GameData.frontBackRaysDistance, Color.green);
                 }
 
-                _ray = new Ray(_rayOrigin + new Vector3(-0.3f, 0f, 0f), _rayFrontDirection * 14f);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(-GameData.carThickness, 0f, 0f), _rayFrontDirection * GameData.frontBackRaysDistance);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     frontStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayFrontDirection * 14f, Color.green);
+                    Debug.DrawRay(_ray.origin, _rayFrontDirection * GameData.frontBackRaysDistance, Color.green);
                 }
 
                 if (frontStatus)
@@ -613,26 +614,26 @@ namespace Assets.Source.Vehicles.TrafficCars
                 bool backStatus = false;
                 //Back rays
 
-                _ray = new Ray(_rayOrigin + new Vector3(0.3f, 0f, 0f), _rayBackDirection * 14f);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(GameData.carThickness, 0f, 0f), _rayBackDirection * GameData.frontBackRaysDistance);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     backStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayBackDirection * 14f, Color.yellow);
+                    Debug.DrawRay(_ray.origin, _rayBackDirection * GameData.frontBackRaysDistance, Color.yellow);
                 }
 
-                _ray = new Ray(_rayOrigin + new Vector3(-0.3f, 0f, 0f), _rayBackDirection * 14f);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(-GameData.carThickness, 0f, 0f), _rayBackDirection * GameData.frontBackRaysDistance);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     backStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayBackDirection * 14f, Color.yellow);
+                    Debug.DrawRay(_ray.origin, _rayBackDirection * GameData.frontBackRaysDistance, Color.yellow);
                 }
 
                 if (backStatus)
@@ -649,26 +650,26 @@ namespace Assets.Source.Vehicles.TrafficCars
                 bool frontStatus = false;
                 // Back-driving cars face the player, so the cached directions are negated to look
                 // along their travel direction.
-                _ray = new Ray(_rayOrigin + new Vector3(0.3f, 0f, 0f), _rayFrontDirection * 14f * -1);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(GameData.carThickness, 0f, 0f), _rayFrontDirection * GameData.frontBackRaysDistance * -1);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     frontStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayFrontDirection * 14f * -1f, Color.green);
+                    Debug.DrawRay(_ray.origin, _rayFrontDirection * GameData.frontBackRaysDistance * -1f, Color.green);
                 }
 
-                _ray = new Ray(_rayOrigin + new Vector3(-0.3f, 0f, 0f), _rayFrontDirection * 14f * -1);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(-GameData.carThickness, 0f, 0f), _rayFrontDirection * GameData.frontBackRaysDistance * -1);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     frontStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayFrontDirection * 14f * -1f, Color.green);
+                    Debug.DrawRay(_ray.origin, _rayFrontDirection * GameData.frontBackRaysDistance * -1f, Color.green);
                 }
 
                 if (frontStatus)
@@ -683,26 +684,26 @@ namespace Assets.Source.Vehicles.TrafficCars
                 bool backStatus = false;
                 //Back rays
 
-                _ray = new Ray(_rayOrigin + new Vector3(0.3f, 0f, 0f), _rayBackDirection * 14f * -1);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(GameData.carThickness, 0f, 0f), _rayBackDirection * GameData.frontBackRaysDistance * -1);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     backStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayBackDirection * 14f * -1f, Color.yellow);
+                    Debug.DrawRay(_ray.origin, _rayBackDirection * GameData.frontBackRaysDistance * -1f, Color.yellow);
                 }
 
-                _ray = new Ray(_rayOrigin + new Vector3(-0.3f, 0f, 0f), _rayBackDirection * 14f * -1);
-                if (Physics.Raycast(_ray, out hit, 14f, 9216))
+                _ray = new Ray(_rayOrigin + new Vector3(-GameData.carThickness, 0f, 0f), _rayBackDirection * GameData.frontBackRaysDistance * -1);
+                if (Physics.Raycast(_ray, out hit, GameData.frontBackRaysDistance, Constants.COLLISION_LAYER_MASK))
                 {
                     backStatus = true;
-                    Debug.DrawRay(_ray.origin, _ray.direction * 14f, Color.red);
+                    Debug.DrawRay(_ray.origin, _ray.direction * GameData.frontBackRaysDistance, Color.red);
                 }
                 else
                 {
-                    Debug.DrawRay(_ray.origin, _rayBackDirection * 14f * -1f, Color.yellow);
+                    Debug.DrawRay(_ray.origin, _rayBackDirection * GameData.frontBackRaysDistance * -1f, Color.yellow);
                 }
 
                 if (backStatus)
@@ -759,7 +760,7 @@ namespace Assets.Source.Vehicles.TrafficCars
             }
             else
             {
-                Debug.Log("List doesn'data contain targeted element");
+                Debug.Log("List doesn't contain targeted element");
             }
 
             if (currentID == 0)
@@ -792,8 +793,8 @@ namespace Assets.Source.Vehicles.TrafficCars
         /// </summary>
         private bool isSurroundingClearCheck()
         {
-            int boxLayerMask = 9216;
-            inRange = Physics.OverlapSphere(cTransform.position, 15f, boxLayerMask);
+            int boxLayerMask = Constants.COLLISION_LAYER_MASK;
+            inRange = Physics.OverlapSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_15, boxLayerMask);
             if (inRange.Length == 1)
             {
                 int count = inRange.ToList().Where(c => c.gameObject == cGameObject).ToList().Count;
@@ -876,7 +877,7 @@ namespace Assets.Source.Vehicles.TrafficCars
                 RaceMaster.instance.playerCarReference.carAudio.respawnSource.Play();
 
                 // Give little invincibility
-                RaceMaster.instance.invultimer = 3.5f;
+                RaceMaster.instance.invultimer = GameData.videoInvulernerabilityTime;
 
                 // A revive restores full hit points and clears the nitro cooldown.
                 RaceMaster.instance.hitpoints = RaceMaster.instance.maxhitpoints;
@@ -902,8 +903,8 @@ namespace Assets.Source.Vehicles.TrafficCars
             {
                 // Same scaled speed difference as handlePlayerCollision. Under 10 means a raw
                 // difference below about 4.55.
-                float deltaSpeed = Mathf.Abs(playerCarReference.RawDrivingSpeed - CurrentRawDrivingSpeed) * 2.2f;
-                if (deltaSpeed < 10f)
+                float deltaSpeed = Mathf.Abs(playerCarReference.RawDrivingSpeed - CurrentRawDrivingSpeed) * GameData.rawToRealSpeedMultiplier;
+                if (deltaSpeed < GameData.fatalCollisionSpeedDifference)
                 {
                     // Only a player behind the traffic car is slowed, down to 70% of the slower of
                     // the two speeds.
@@ -930,9 +931,8 @@ namespace Assets.Source.Vehicles.TrafficCars
 
         private void GetHitVisualAudio()
         {
-            Transform sparkParticle;
             // Sparks spawn midway between the two cars, raised 1 unit.
-            sparkParticle = PathologicalGames.PoolManager.Pools["Effects"].Spawn(RaceMaster.instance.sparkParticlePrefab, (playerCarReference.transform.position + transform.position) * 0.5f + new Vector3(0, 1f, 0), Quaternion.identity);
+            PathologicalGames.PoolManager.Pools["Effects"].Spawn(RaceMaster.instance.sparkParticlePrefab, (playerCarReference.transform.position + transform.position) * 0.5f + new Vector3(0, 1f, 0), Quaternion.identity);
 
             if (playerCarReference.carAudio.hitSoundSource != null)
             {
@@ -996,8 +996,8 @@ namespace Assets.Source.Vehicles.TrafficCars
 
                             // Raw speed difference scaled by 2.2. Below 10 it is a bump with no
                             // damage.
-                            float deltaSpeed = Mathf.Abs(playerCarReference.RawDrivingSpeed - CurrentRawDrivingSpeed) * 2.2f;
-                            if (deltaSpeed < 10f)
+                            float deltaSpeed = Mathf.Abs(playerCarReference.RawDrivingSpeed - CurrentRawDrivingSpeed) * GameData.rawToRealSpeedMultiplier;
+                            if (deltaSpeed < GameData.fatalCollisionSpeedDifference)
                             {
                                 GetHitEffect();
                                 // Waits 0.15 s before the first repel on a bump.
@@ -1013,11 +1013,11 @@ namespace Assets.Source.Vehicles.TrafficCars
                                     // Damage is the excess over 10, halved when the player is
                                     // ahead. For example, raw 20 against 9.09 gives a scaled
                                     // difference of 24, so 14 damage from behind or 7 from ahead.
-                                    RaceMaster.instance.hitpoints -= deltaSpeed - 10f;
+                                    RaceMaster.instance.hitpoints -= deltaSpeed - GameData.fatalCollisionSpeedDifference;
                                 }
                                 else
                                 {
-                                    RaceMaster.instance.hitpoints -= (deltaSpeed - 10f) / 2f;
+                                    RaceMaster.instance.hitpoints -= (deltaSpeed - GameData.fatalCollisionSpeedDifference) / 2f;
                                 }
 
                                 if (RaceMaster.instance.hitpoints <= 0)
@@ -1032,9 +1032,6 @@ namespace Assets.Source.Vehicles.TrafficCars
                         }
                     }
                 }
-            }
-            if (other.tag == "TrafficCarTag" && isCarAlive)
-            {
             }
         }
 
