@@ -28,8 +28,8 @@ namespace Assets.Source.Game.Components
                 // speed. For example, multiplier 2 over 3 s gives 60.
                 _highSpeedScore += _scoreIncrementValue * Time.deltaTime * RaceMaster.instance.highspeedscoremultiplier;
 
-                // Time at 40 or above is counted apart from the score.
-                if (RaceMaster.instance.playerCarReference.RealDrivingSpeed >= 40f)
+                // Time at the warmup speed (40) or above is counted apart from the score.
+                if (RaceMaster.instance.playerCarReference.RealDrivingSpeed >= GameData.requiredSpeedForWarmup)
                     _highSpeedTime += Time.deltaTime;
             }
         }

@@ -1,3 +1,4 @@
+using Assets.Source.DataControl.Components;
 using Assets.Source.DataControl.GameData;
 using Assets.Source.Utilities;
 using UnityEngine;
@@ -24,26 +25,26 @@ namespace Assets.Source.Game.Components
 
             // Always ends up on layer 16, whatever the scene sets. The layer collision matrix
             // decides which colliders reach it.
-            if (cGameObject.layer != 16)
+            if (cGameObject.layer != Constants.LAYER_OPP_DIR_NUM)
             {
-                cGameObject.layer = 16;
+                cGameObject.layer = Constants.LAYER_OPP_DIR_NUM;
             }
 
         }
 
-        public void OnTriggerEnter(Collider player)
+        public void OnTriggerEnter(Collider other)
         {
-            // Any live collider passes this check. The parameter name filters nothing; only layers
+            // Any live collider passes this check. Nothing here filters the collider; only layers
             // limit who triggers it.
-            if (player)
+            if (other)
             {
                 sendEventEnter();
             }
         }
 
-        public void OnTriggerExit(Collider player)
+        public void OnTriggerExit(Collider other)
         {
-            if (player)
+            if (other)
             {
                 sendEventExit();
             }

@@ -122,7 +122,7 @@ namespace Assets.Source.Game.Components
 
             // Shown from the second step of a combo on.
             if (cd && _comboStepNum > 1)
-                cd.Proc((int)_comboStepNum);
+                cd.Proc(_comboStepNum);
         }
 
         void receiveScore()
@@ -137,7 +137,7 @@ namespace Assets.Source.Game.Components
             _comboStepNum++;
 
             if (cd && _comboStepNum > 1)
-                cd.Proc((int)_comboStepNum);
+                cd.Proc(_comboStepNum);
         }
 
         public void subscribe()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Assets.Source.Utilities;
+using Assets.Source.DataControl.Components;
 
 namespace Assets.Source.Game.Components
 {
@@ -20,13 +21,13 @@ namespace Assets.Source.Game.Components
 
         public void Start()
         {
-            cGameObject.layer = 15;
+            cGameObject.layer = Constants.LAYER_SPAWN_ZONE_NUM;
         }
 
         public void Update()
         {
             // Busy when any collider on layer 13 lies within 10 units of the centre.
-            IsBusy = Physics.CheckSphere(cTransform.position, 10.0f, 1 << 13);
+            IsBusy = Physics.CheckSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_10, Constants.LAYER_TRAFFIC_MASK);
         }
 
         public void OnDrawGizmos()
@@ -35,7 +36,7 @@ namespace Assets.Source.Game.Components
             {
                 // Red means busy; the sphere radius matches the 10-unit check.
                 Gizmos.color = IsBusy ? Color.red : Color.green;
-                Gizmos.DrawWireSphere(cTransform.position, 10f);
+                Gizmos.DrawWireSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_10);
             }
         }
     }

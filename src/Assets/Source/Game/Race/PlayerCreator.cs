@@ -31,7 +31,7 @@ namespace Assets.Source.Game.Race
 		private PermanentCarData playerCarData;
 
 		private WheelsAnchors wheelsAnchors;
-		private MeshRenderer playerCarMeshFilter;
+		private MeshRenderer playerCarMeshRenderer;
 
 		private Transform partsParent;
 
@@ -92,7 +92,7 @@ namespace Assets.Source.Game.Race
 			playerVehicle.carPhysics.forwardTiltAmount = GameDataContainer.instance.forwardTiltAmount;
 			playerVehicle.carPhysics.sideTiltAmount = GameDataContainer.instance.sideTiltAmount;
 			playerVehicle.carBody.vehicleBodyTransform = partsParent;
-			playerVehicle.carBody.vehicleMesh = playerCarMeshFilter;
+			playerVehicle.carBody.vehicleMesh = playerCarMeshRenderer;
 			playerVehicle.carBody.paintColor = playerCarPaintColor;
 
 			// Seven separate AudioSources are added so each sound channel can play at the same
@@ -126,13 +126,13 @@ namespace Assets.Source.Game.Race
 
 			// If no car slot matches the body name, createCarBody returns null, and Instantiate
 			// then fails here. The other lookups fall back to defaults.
-			GameObject playerVehicleObject = (GameObject)Instantiate(playerCarBody, pos, rot);
+			GameObject playerVehicleObject = Instantiate(playerCarBody, pos, rot);
 
 			// The body prefab is looked up by the resource name, so GarageCar must be on the
 			// prefab root. Its anchors, mesh and parts parent are read here, before the component
 			// is removed.
 			wheelsAnchors = playerVehicleObject.GetComponent<GarageCar>().wheelsAnchors;
-			playerCarMeshFilter = playerVehicleObject.GetComponent<GarageCar>().bodyMeshObject;
+			playerCarMeshRenderer = playerVehicleObject.GetComponent<GarageCar>().bodyMeshObject;
 			partsParent = playerVehicleObject.GetComponent<GarageCar>().partsParentTransform;
 			
 			// GarageCar is removed once its references are copied, so the race car keeps no garage
@@ -158,7 +158,7 @@ namespace Assets.Source.Game.Race
 			rotation = wheelsAnchors.anchorFL.rotation;		
 			localScale = wheelsAnchors.anchorFL.localScale;
 			
-			GameObject wheelFL = (GameObject)Instantiate(wheelPrefab, position, rotation);
+			GameObject wheelFL = Instantiate(wheelPrefab, position, rotation);
 			wheelFL.name = "WheelFL";
 
 			// The anchor's local scale is copied before parenting. Setting parent keeps the world
@@ -166,12 +166,12 @@ namespace Assets.Source.Game.Race
 			wheelFL.transform.localScale = localScale;
 			wheelFL.transform.parent = wheelsAnchors.anchorFL;
 
-			if(wheelFL.gameObject.GetComponent<GarageWheel>())
+			if(wheelFL.GetComponent<GarageWheel>())
 			{
-				Destroy(wheelFL.gameObject.GetComponent<GarageWheel>());
+				Destroy(wheelFL.GetComponent<GarageWheel>());
 			}
 
-			wheelObjFL = wheelFL.gameObject.AddComponent<WheelObject>();
+			wheelObjFL = wheelFL.AddComponent<WheelObject>();
 			// Only the left wheels, FL and RL, get inverseSpinDirection. The right wheels keep the
 			// default.
 			wheelObjFL.inverseSpinDirection = true;
@@ -186,18 +186,18 @@ namespace Assets.Source.Game.Race
 			rotation = wheelsAnchors.anchorFR.rotation;		
 			localScale = wheelsAnchors.anchorFR.localScale;
 			
-			GameObject wheelFR = (GameObject)Instantiate(wheelPrefab, position, rotation);
+			GameObject wheelFR = Instantiate(wheelPrefab, position, rotation);
 			wheelFR.name = "WheelFR";
 			
 			wheelFR.transform.localScale = localScale;
 			wheelFR.transform.parent = wheelsAnchors.anchorFR;
 
-			if(wheelFR.gameObject.GetComponent<GarageWheel>())
+			if(wheelFR.GetComponent<GarageWheel>())
 			{
-				Destroy(wheelFR.gameObject.GetComponent<GarageWheel>());
+				Destroy(wheelFR.GetComponent<GarageWheel>());
 			}
 
-			wheelObjFR = wheelFR.gameObject.AddComponent<WheelObject>();
+			wheelObjFR = wheelFR.AddComponent<WheelObject>();
 			wheelObjFR.setRootTransform(wheelsAnchors.anchorFR);
 
 			wheelsTransforms.Add(wheelFR.transform);
@@ -207,18 +207,18 @@ namespace Assets.Source.Game.Race
 			rotation = wheelsAnchors.anchorRL.rotation;		
 			localScale = wheelsAnchors.anchorRL.localScale;
 			
-			GameObject wheelRL = (GameObject)Instantiate(wheelPrefab, position, rotation);
+			GameObject wheelRL = Instantiate(wheelPrefab, position, rotation);
 			wheelRL.name = "WheelRL";
 			
 			wheelRL.transform.localScale = localScale;
 			wheelRL.transform.parent = wheelsAnchors.anchorRL;
 
-			if(wheelRL.gameObject.GetComponent<GarageWheel>())
+			if(wheelRL.GetComponent<GarageWheel>())
 			{
-				Destroy(wheelRL.gameObject.GetComponent<GarageWheel>());
+				Destroy(wheelRL.GetComponent<GarageWheel>());
 			}
 
-			wheelObjRL = wheelRL.gameObject.AddComponent<WheelObject>();
+			wheelObjRL = wheelRL.AddComponent<WheelObject>();
 			wheelObjRL.inverseSpinDirection = true;
 			wheelObjRL.setRootTransform(wheelsAnchors.anchorRL);
 			
@@ -229,18 +229,18 @@ namespace Assets.Source.Game.Race
 			rotation = wheelsAnchors.anchorRR.rotation;		
 			localScale = wheelsAnchors.anchorRR.localScale;
 			
-			GameObject wheelRR = (GameObject)Instantiate(wheelPrefab, position, rotation);
+			GameObject wheelRR = Instantiate(wheelPrefab, position, rotation);
 			wheelRR.name = "WheelRR";
 			
 			wheelRR.transform.localScale = localScale;
 			wheelRR.transform.parent = wheelsAnchors.anchorRR;
 			
-			if(wheelRR.gameObject.GetComponent<GarageWheel>())
+			if(wheelRR.GetComponent<GarageWheel>())
 			{
-				Destroy(wheelRR.gameObject.GetComponent<GarageWheel>());
+				Destroy(wheelRR.GetComponent<GarageWheel>());
 			}
 
-			wheelObjRR = wheelRR.gameObject.AddComponent<WheelObject>();
+			wheelObjRR = wheelRR.AddComponent<WheelObject>();
 			wheelObjRR.setRootTransform(wheelsAnchors.anchorRR);
 			
 			wheelsTransforms.Add(wheelRR.transform);		
@@ -257,8 +257,7 @@ namespace Assets.Source.Game.Race
 				// createCarSpecs use the same rule, so all three read the same slot.
 				if(carDataSlot.carObject.garageCarPrefab.name == requiredBodyResourceName)
 				{
-					GameObject bodyPrefab = carDataSlot.carObject.garageCarPrefab.gameObject;
-					return bodyPrefab;
+					return carDataSlot.carObject.garageCarPrefab.gameObject;
 				}
 			}
 
@@ -276,8 +275,7 @@ namespace Assets.Source.Game.Race
 			{
 				if(wheelSlot.wheelObject.garageWheelPrefab.name == requiredWheelResourceName)
 				{
-					GameObject wheelPrefab = wheelSlot.wheelObject.garageWheelPrefab.gameObject;
-					return wheelPrefab;
+					return wheelSlot.wheelObject.garageWheelPrefab.gameObject;
 				}
 			}
 
@@ -295,8 +293,7 @@ namespace Assets.Source.Game.Race
 			{
 				if(paintSlot.paintObject.garagePaintPrefab.name == requiredPaintResourceName)
 				{
-					Color paint = paintSlot.paintObject.garagePaintColor;
-					return paint;
+					return paintSlot.paintObject.garagePaintColor;
 				}
 			}
 
@@ -315,8 +312,7 @@ namespace Assets.Source.Game.Race
 			{
 				if(carDataSlot.carObject.garageCarPrefab.name == requiredBodyResourceName)
 				{
-					PermanentCarData carData = carDataSlot.carData;
-					return carData;
+					return carDataSlot.carData;
 				}
 			}
 
@@ -334,8 +330,7 @@ namespace Assets.Source.Game.Race
 			{
 				if(carDataSlot.carObject.garageCarPrefab.name == requiredBodyResourceName)
 				{
-					CarSpecifications carSpecs = carDataSlot.carSpecs;
-					return carSpecs;
+					return carDataSlot.carSpecs;
 				}
 			}
 

@@ -79,7 +79,7 @@ namespace Assets.Source.Game.Race
         {
             get
             {
-                return (int)(
+                return (
                     DistanceScore 
                     + OvertakesScore
                     + HighSpeedScore
@@ -243,7 +243,7 @@ namespace Assets.Source.Game.Race
             highspeedscoremultiplier = 0;
             bonusPoints = 0;
 
-            nitroTimer = 10f;
+            nitroTimer = GameData.nitroDuration;
             InitHealthBar();
 
         }
@@ -302,19 +302,19 @@ namespace Assets.Source.Game.Race
                 // PingPong with length 0.1 gives a 0.1 s period. The car's children are shown in
                 // one half and hidden in the other, which makes the blink. This needs
                 // childrenofcar to be set, which happens when the player reference arrives.
-                float checki = Mathf.PingPong(invultimer, 0.1f);
-                if (checki > 0.05f)
+                float blinkPhase = Mathf.PingPong(invultimer, 0.1f);
+                if (blinkPhase > 0.05f)
                 {
-                    foreach (var i in childrenofcar)
+                    foreach (var child in childrenofcar)
                     {
-                        i.SetActive(true);
+                        child.SetActive(true);
                     }
                 }
                 else
                 {
-                    foreach (var i in childrenofcar)
+                    foreach (var child in childrenofcar)
                     {
-                        i.SetActive(false);
+                        child.SetActive(false);
                     }
 
                 }
@@ -324,8 +324,8 @@ namespace Assets.Source.Game.Race
                 {
                     //spawn invul gest
                     invulToggle = true;
-                    Transform a = PathologicalGames.PoolManager.Pools["Effects"].Spawn(invulParticlePrefab);
-                    a.transform.position = playerCarReference.transform.position;
+                    Transform invulEffect = PathologicalGames.PoolManager.Pools["Effects"].Spawn(invulParticlePrefab);
+                    invulEffect.position = playerCarReference.transform.position;
 
                 }
             }
@@ -334,9 +334,9 @@ namespace Assets.Source.Game.Race
                 //turnoff invul gest
                 if (invulToggle == true)
                 {
-                    foreach (var i in childrenofcar)
+                    foreach (var child in childrenofcar)
                     {
-                        i.SetActive(true);
+                        child.SetActive(true);
                     }
                     invulToggle = false;
 
@@ -362,8 +362,8 @@ namespace Assets.Source.Game.Race
 
                     //Feedback
                     NitroReference nr = InputMaster.instance.nitroButton.GetComponentInChildren<NitroReference>();
-                    Image img0 = nr.nitroProgressBarImage;
-                    img0.color = nr.nitroReadyColor;
+                    Image progressBarImage = nr.nitroProgressBarImage;
+                    progressBarImage.color = nr.nitroReadyColor;
                     
                 }
             }
@@ -373,30 +373,30 @@ namespace Assets.Source.Game.Race
                 //On
                 //Feedback
                 NitroReference nr = InputMaster.instance.nitroButton.GetComponentInChildren<NitroReference>();
-                Image img0 = nr.nitroProgressBarImage;
+                Image progressBarImage = nr.nitroProgressBarImage;
                 Tween endingeffect = nr.endingEffect.tween;
                 // A full charge lasts 10 s, so the fill goes from 1 to 0 over the burn.
-                float ch = nitroTimer / 10f;
-                img0.fillAmount = ch;
-                img0.color = nr.nitroOnColor;
+                float nitroFraction = nitroTimer / GameData.nitroDuration;
+                progressBarImage.fillAmount = nitroFraction;
+                progressBarImage.color = nr.nitroOnColor;
 
                 nitroTimer -= Time.deltaTime;
 
                 //Nitro finished
                 if (nitroTimer <= 0f)
                 {
-                    img0.color = nr.nitroCoolingDownColor;
+                    progressBarImage.color = nr.nitroCoolingDownColor;
                     nitroOn = false;
                     // The timer is reset to a full 10 s here. nitroCdTimer is not set here, so the
                     // cooldown length comes from whatever sets it elsewhere.
-                    nitroTimer = 10f;
+                    nitroTimer = GameData.nitroDuration;
                 }
                 else
                 {
                     //sparcle on end
-                    if (ch < 0.5f)
+                    if (nitroFraction < 0.5f)
                     {
-                        if (endingeffect.IsPlaying() == false) endingeffect.Play<Tween>();
+                        if (endingeffect.IsPlaying() == false) endingeffect.Play();
                         
                         
                     }
@@ -410,10 +410,10 @@ namespace Assets.Source.Game.Race
             else
             {
                 //cd but not on
-                Image img0 = InputMaster.instance.nitroButton.GetComponentInChildren<NitroReference>().nitroProgressBarImage;
+                Image progressBarImage = InputMaster.instance.nitroButton.GetComponentInChildren<NitroReference>().nitroProgressBarImage;
                 // The fill assumes a 20 s cooldown. For example, nitroCdTimer = 5 gives a fill of
                 // 0.75.
-                img0.fillAmount = 1 - (nitroCdTimer / 20f);
+                progressBarImage.fillAmount = 1 - (nitroCdTimer / GameData.nitroCooldown);
 
                 NitroReference nr = InputMaster.instance.nitroButton.GetComponentInChildren<NitroReference>();
                 Tween endingeffect = nr.endingEffect.tween;
@@ -437,10 +437,10 @@ namespace Assets.Source.Game.Race
                     nitroStreakFx.SetActive(false);
                 }
 
-                float ch = instance.nitroTimer / 10f;
+                float nitroFraction = instance.nitroTimer / GameData.nitroDuration;
                 // In the last 20% of the burn, meaning 2 s or less, the thruster flashes on a 0.1
                 // s cycle.
-                if (ch <= 0.2f)
+                if (nitroFraction <= 0.2f)
                 {
                     if (Mathf.PingPong(Time.time, 0.1f) >= 0.05f)
                     {
@@ -479,10 +479,10 @@ namespace Assets.Source.Game.Race
                     {
                         item.Stop();
                     }
-                    var ell = thrusterParticleAttached.GetComponentsInChildren<EllipsoidParticleEmitter>();
-                    for (int i = 0; i < ell.Length; i++)
+                    var emitters = thrusterParticleAttached.GetComponentsInChildren<EllipsoidParticleEmitter>();
+                    for (int i = 0; i < emitters.Length; i++)
                     {
-                        ell[i].ClearParticles();
+                        emitters[i].ClearParticles();
                     }
 
                 }

@@ -103,21 +103,21 @@ namespace Assets.Source.Game.Race
 
                 GameObject carObject = TrafficResourcesContainer.instance.trafficCars[i].gameObject;
 
-                GameObject var = Instantiate(carObject, spawnPoints[j].position, Quaternion.identity) as GameObject;
-                var.name = var.name + " " + counter;
+                GameObject carInstance = Instantiate(carObject, spawnPoints[j].position, Quaternion.identity);
+                carInstance.name = carInstance.name + " " + counter;
 
-                TrafficCar car = var.GetComponent<TrafficCar>();
+                TrafficCar car = carInstance.GetComponent<TrafficCar>();
                 car.setSpawnReference(spawnPoints[j]);
-                var.SetActive(false);
+                carInstance.SetActive(false);
 
-                var.transform.parent        = ContainerMaster.instance.trafficContainer;
+                carInstance.transform.parent        = ContainerMaster.instance.trafficContainer;
 
                 // The lane ID is the spawn point's index, which is why resetCar and
                 // getRandomNearSpawnPoint treat spawnPoints as an ordered list of lanes.
-                car.GetComponent<TrafficCar>().currentLaneID = j;
-                car.GetComponent<TrafficCar>().desiredLaneID = j;
+                car.currentLaneID = j;
+                car.desiredLaneID = j;
 
-                trafficCarsPool.Add(var);
+                trafficCarsPool.Add(carInstance);
             }
         }
 
@@ -153,8 +153,8 @@ namespace Assets.Source.Game.Race
         /// </summary>
         private void spawnCar()
         {
-            byte i, funnyNumber = (byte)trafficCarsPool.Count;
-            i = (byte)Random.Range(0,funnyNumber);
+            byte i, poolCount = (byte)trafficCarsPool.Count;
+            i = (byte)Random.Range(0,poolCount);
 
             GameObject trafficCar = trafficCarsPool[i];
 
@@ -163,12 +163,8 @@ namespace Assets.Source.Game.Race
                 if (!trafficCar.activeSelf)
                 {
                     trafficCar.SetActive(true);
-                    return;
                 }
-                return;
             }
-  
-            return;
         }
 
         /// <summary>
@@ -212,28 +208,28 @@ namespace Assets.Source.Game.Race
         public Transform getRandomNearSpawnPoint(Transform currentSpawnPoint)
         {
             byte currentLaneIndex = (byte)spawnPoints.IndexOf(currentSpawnPoint);
-            byte maxLanes = (byte)(spawnPoints.Count - 1);
+            byte lastLaneIndex = (byte)(spawnPoints.Count - 1);
             byte id;
 
             if (currentLaneIndex == 0)
             {
                 id = 1;
-                return spawnPoints.ElementAt<Transform>(id);
+                return spawnPoints.ElementAt(id);
             }
-            else if (currentLaneIndex == maxLanes)
+            else if (currentLaneIndex == lastLaneIndex)
             {
-                id = (byte)(maxLanes - 1);
-                return spawnPoints.ElementAt<Transform>(id);
+                id = (byte)(lastLaneIndex - 1);
+                return spawnPoints.ElementAt(id);
             }
 
             // default
             byte firstLaneIndex = (byte)(currentLaneIndex - 1);
             byte secondLaneIndex = (byte)(currentLaneIndex + 1);
-            // Random.Range(-1, 1) returns only -1 or 0, so featureNumber is never above zero and
-            // the higher-index lane is always chosen.
-            float featureNumber = (byte)Random.Range(-1, 1);
-             id = (featureNumber > 0) ? firstLaneIndex : secondLaneIndex;
-            return spawnPoints.ElementAt<Transform>(id);
+            // Random.Range(-1, 1) returns -1 or 0; the byte cast wraps -1 to 255, so laneRoll picks
+            // the lower-index lane (255) or the higher-index lane (0), each about half the time.
+            float laneRoll = (byte)Random.Range(-1, 1);
+             id = (laneRoll > 0) ? firstLaneIndex : secondLaneIndex;
+            return spawnPoints.ElementAt(id);
         }
 
         private void receivePlayerReference(System.Object val)
@@ -245,14 +241,14 @@ namespace Assets.Source.Game.Race
 
         public void subscribe()
         {
-            BasePlayerCar.onPlayerRef += new onPlayer(receivePlayerReference);
-            DisableTrigger.onTouchDisable += new onDisableTrigger(resetCar);
+            BasePlayerCar.onPlayerRef += receivePlayerReference;
+            DisableTrigger.onTouchDisable += resetCar;
         }
 
         public void unsubscribe()
         {
-            BasePlayerCar.onPlayerRef -= new onPlayer(receivePlayerReference);
-            DisableTrigger.onTouchDisable -= new onDisableTrigger(resetCar);
+            BasePlayerCar.onPlayerRef -= receivePlayerReference;
+            DisableTrigger.onTouchDisable -= resetCar;
         }
 
         #endregion

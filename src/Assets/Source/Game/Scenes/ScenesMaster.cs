@@ -90,7 +90,7 @@ namespace Assets.Source.Game.Scenes
             {
                 // The flag is never cleared, so later quitGame calls are ignored once quitting has
                 // started.
-                isquitting = !isquitting;
+                isquitting = true;
                 // As before a load, a quit chosen while paused does not wait on a frozen clock.
                 Time.timeScale = 1.0f;
                 StartCoroutine(ReallyQuit());
@@ -124,12 +124,12 @@ namespace Assets.Source.Game.Scenes
 
         public void subscribe()
         {
-            UiMaster.onStartGame += new onStart(loadRaceScene);
+            UiMaster.onStartGame += loadRaceScene;
         }
 
         public void unsubscribe()
         {
-            UiMaster.onStartGame -= new onStart(loadRaceScene);
+            UiMaster.onStartGame -= loadRaceScene;
         }
 
         #endregion

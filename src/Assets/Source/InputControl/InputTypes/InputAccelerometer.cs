@@ -36,13 +36,13 @@ namespace Assets.Source.InputControl.InputTypes {
             // accumulated input changes, perserving realistic behavior
 
             bool isPlayerInputIsEnabled = Time.timeScale > 0.01f;
-            bool isOpponentOutOfGame = RaceMaster.instance.gameEndingSoon;
+            bool isGameEndingSoon = RaceMaster.instance.gameEndingSoon;
             bool isGameOn = RaceMaster.instance.IsGameOn;
 
             // When this fails, the previous driveInput and steerInput values are kept, not zeroed;
             // the horn is down only on its click frame.
             isUsingHorn = false;
-            if (isPlayerInputIsEnabled && !isOpponentOutOfGame && isGameOn) {
+            if (isPlayerInputIsEnabled && !isGameEndingSoon && isGameOn) {
                 // Update horn
                 isUsingHorn = InputMaster.instance.hornButton.getButtonDown();
 

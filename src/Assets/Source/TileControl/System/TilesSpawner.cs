@@ -52,11 +52,10 @@ namespace Assets.Source.TileControl.System
                 tilePrefab = GameDataContainer.instance.getTile().gameObject;
                 
                 BaseTile tilePrefabRef = tilePrefab.GetComponent<BaseTile>();
-                Vector3 temp = tilePrefabRef.getTileConnectionPoint().position;
                 // The prefab's connection point times the index spaces tiles evenly: a point at z
                 // 50 gives tiles at 0, 50 and 100. This holds only if all prefabs share that
                 // length.
-                Vector3 position = temp * i;
+                Vector3 position = tilePrefabRef.getTileConnectionPoint().position * i;
 
                 spawnTile(tilePrefab, position, "Tile_" + i);
             }
@@ -70,11 +69,11 @@ namespace Assets.Source.TileControl.System
             tilePrefab = GameDataContainer.instance.getTile().gameObject;
 
             // Needs at least one tile; on an empty list the byte cast turns -1 into 255.
-            byte childcount = (byte)(tilesMaster.tiles.Count - 1);
-            BaseTile tilePrefabRef = tilesMaster.tiles[childcount];
-            Vector3 position = tilePrefabRef.getTileConnectionPoint().position;
+            byte lastIndex = (byte)(tilesMaster.tiles.Count - 1);
+            BaseTile lastTile = tilesMaster.tiles[lastIndex];
+            Vector3 position = lastTile.getTileConnectionPoint().position;
 
-            spawnTile(tilePrefab, position, "Tile_" + childcount);
+            spawnTile(tilePrefab, position, "Tile_" + lastIndex);
         }
 
         public void removeTileFromList(BaseTile tile)
@@ -124,7 +123,7 @@ namespace Assets.Source.TileControl.System
         /// <param name="name"></param>
         private void spawnTile(GameObject tilePrefab, Vector3 position, string name)
         {
-            GameObject newTile = MonoBehaviour.Instantiate(tilePrefab, position, Quaternion.identity) as GameObject;
+            GameObject newTile = MonoBehaviour.Instantiate(tilePrefab, position, Quaternion.identity);
 
             newTile.name = name;
             // Setting parent keeps the world position given to Instantiate.
@@ -143,9 +142,9 @@ namespace Assets.Source.TileControl.System
 
             Vector3 targetPointPosition = targetPoint.position;
             float targetPointLocalPositionZ = targetPoint.localPosition.z;
-            float playerCarMagnitude = targetPointPosition.magnitude;
+            float targetPointDistance = targetPointPosition.magnitude;
 
-            if (playerCarMagnitude > targetPointLocalPositionZ)
+            if (targetPointDistance > targetPointLocalPositionZ)
             {
                 relocateTileToTopStack(tile);
             }
