@@ -281,8 +281,6 @@ namespace Assets.Source.GarageSystem
             if (splashPanel != null && splashPanel.activeSelf)
                 return;
 
-            Transform mine = transform;
-
             // The swipe is sampled only when rotation is allowed, so input made during the splash
             // is not applied afterwards.
             swipeHandler.updateSwipe();
@@ -363,9 +361,6 @@ namespace Assets.Source.GarageSystem
             if (index > wheelLength) {
                 index = 0;
             }
-            if (index < 0) {
-                index = 0;
-            }
             // The same pack index is applied to every spawned car, including hidden ones, so
             // switching cars keeps the chosen wheels.
             foreach (GarageCar car in cars) {
@@ -383,9 +378,6 @@ namespace Assets.Source.GarageSystem
             byte length = (byte)paints.Count;
             byte paintLength = (byte)(paints.Count - 1);
             if (index > paintLength) {
-                index = 0;
-            }
-            if (index < 0) {
                 index = 0;
             }
 
@@ -425,8 +417,8 @@ namespace Assets.Source.GarageSystem
             // The event sends a boxed int step, normally +1 or -1. Casting -1 to byte gives 255,
             // and byte addition wraps, so 0 + 255 = 255 and 3 + 255 = 2. ValidateCarIndex turns
             // 255 into the last index on the next refresh.
-            int index = (int)val;
-            carSelectionIndex += (byte)index;
+            int step = (int)val;
+            carSelectionIndex += (byte)step;
         }
 
         /// <summary>
@@ -705,7 +697,7 @@ namespace Assets.Source.GarageSystem
         {
             // Fetching active-selected volatile resources to be immediately updated on creator. 
             GameObject activeCar = garageCars[carIndex].gameObject;
-            GameObject activeWheelPack = garageCars[carIndex].wheelsFL[wheelsIndex].gameObject;
+            GameObject activeWheelPack = garageCars[carIndex].wheelsFL[wheelsIndex];
             GameObject activePaint = paintsObjects[paintIndex].gameObject;
 
             // Each line builds a new struct; only one field of each is used.
@@ -766,8 +758,8 @@ namespace Assets.Source.GarageSystem
         /// <param name="unlocked"> Reference for paint unlock state. </param>
         private void updateSelectedPaintPrice(byte paintIndex, ref uint price, ref bool unlocked)
         {
-            price = paintsObjects[paintIndex].GetComponent<GaragePaint>().price;
-            unlocked = paintsObjects[paintIndex].GetComponent<GaragePaint>().isUnlocked;
+            price = paintsObjects[paintIndex].price;
+            unlocked = paintsObjects[paintIndex].isUnlocked;
         }
 
         /// <summary>
@@ -828,7 +820,7 @@ namespace Assets.Source.GarageSystem
         /// <returns>Number for addition to the stats.</returns>
         public ushort GetUpgradeIncrementValue(UpgradeButton.UPGRADE_TYPE upgradeType)
         {
-            const ushort percentage = 5;
+            const ushort percentage = GameData.upgradePercentage;
             ushort oldValue = 0;
             ushort newValue = 0;
 
@@ -866,7 +858,7 @@ namespace Assets.Source.GarageSystem
         /// <param name="requestUpgradeType"> Type of upgrade request into this function. </param>
         private void upgradeStats(UpgradeButton.UPGRADE_TYPE requestUpgradeType)
         {
-            const ushort percentage = 5;
+            const ushort percentage = GameData.upgradePercentage;
 
             switch (requestUpgradeType) {
                  // Car speed:

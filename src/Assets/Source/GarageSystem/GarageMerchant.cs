@@ -29,11 +29,11 @@ namespace Assets.Source.GarageSystem {
         /// Stat points per upgrade level: the level index is the stat gain over its default divided
         /// by this, plus one.
         /// </summary>
-        private uint upgradePercentage = 5;
+        private uint upgradePercentage = GameData.upgradePercentage;
         /// <summary>
         /// Cost of level 1; level n costs n times this.
         /// </summary>
-        private uint initialUpgradePrice = 500;
+        private uint initialUpgradePrice = GameData.startUpgradePrice;
 
         #region PROPERTIES
 
@@ -265,9 +265,7 @@ namespace Assets.Source.GarageSystem {
             ushort levelIndex = getNextUpgradeIndex(selectionDefaultVal, selectionCurrentVal, selectionMaxVal);
 
             // Calculate upgrade price, for 1 time based on level index
-            uint nextLevelCost = getActualUpgradePrice(levelIndex, initialUpgradePrice);
-
-            return nextLevelCost;
+            return getActualUpgradePrice(levelIndex, initialUpgradePrice);
         }
 
     }

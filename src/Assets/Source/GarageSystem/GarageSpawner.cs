@@ -52,7 +52,7 @@ namespace Assets.Source.GarageSystem {
 
                     // Each body is spawned at the origin and then parented under parent, keeping
                     // its world position.
-                    go = (GameObject)Object.Instantiate(carPrefab, defPos, defRot);
+                    go = Object.Instantiate(carPrefab, defPos, defRot);
                     go.name = carPrefab.name;
 
                     carScript = go.GetComponent<GarageCar>();
@@ -98,7 +98,7 @@ namespace Assets.Source.GarageSystem {
                     defRot = garageCar.wheelsAnchors.anchorFL.rotation;
 
                     prefab = resources[i].wheelObject.garageWheelPrefab.gameObject;
-                    go = (GameObject)Object.Instantiate(prefab, defPos, defRot);
+                    go = Object.Instantiate(prefab, defPos, defRot);
                     go.name = prefab.name;
 
                     wheelComponent = go.GetComponent<GarageWheel>();
@@ -106,11 +106,11 @@ namespace Assets.Source.GarageSystem {
 
                     // All four corners take their scale from the front-left anchor, so corner
                     // anchors with different scales are not honoured.
-                    go.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
+                    go.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
                     // The parent is set after the scale, so localScale is kept relative to the new
                     // parent.
-                    go.gameObject.transform.parent = garageCar.wheelsAnchors.anchorFL;
-                    garageCar.wheelsFL.Add(go.gameObject);
+                    go.transform.parent = garageCar.wheelsAnchors.anchorFL;
+                    garageCar.wheelsFL.Add(go);
                 }
 
                 // For FR
@@ -120,15 +120,15 @@ namespace Assets.Source.GarageSystem {
                     defRot = garageCar.wheelsAnchors.anchorFR.rotation;
 
                     prefab = resources[i].wheelObject.garageWheelPrefab.gameObject;
-                    go = (GameObject)Object.Instantiate(prefab, defPos, defRot);
+                    go = Object.Instantiate(prefab, defPos, defRot);
                     go.name = prefab.name;
 
                     wheelComponent = go.GetComponent<GarageWheel>();
                     wheelComponent.isUnlocked = resources[i].wheelSpecs.isUnlocked;
 
-                    go.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
-                    go.gameObject.transform.parent = garageCar.wheelsAnchors.anchorFR;
-                    garageCar.wheelsFR.Add(go.gameObject);
+                    go.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
+                    go.transform.parent = garageCar.wheelsAnchors.anchorFR;
+                    garageCar.wheelsFR.Add(go);
                 }
 
                 // For RL
@@ -138,15 +138,15 @@ namespace Assets.Source.GarageSystem {
                     defRot = garageCar.wheelsAnchors.anchorRL.rotation;
 
                     prefab = resources[i].wheelObject.garageWheelPrefab.gameObject;
-                    go = (GameObject)Object.Instantiate(prefab, defPos, defRot);
+                    go = Object.Instantiate(prefab, defPos, defRot);
                     go.name = prefab.name;
 
                     wheelComponent = go.GetComponent<GarageWheel>();
                     wheelComponent.isUnlocked = resources[i].wheelSpecs.isUnlocked;
 
-                    go.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
-                    go.gameObject.transform.parent = garageCar.wheelsAnchors.anchorRL;
-                    garageCar.wheelsRL.Add(go.gameObject);
+                    go.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
+                    go.transform.parent = garageCar.wheelsAnchors.anchorRL;
+                    garageCar.wheelsRL.Add(go);
                 }
 
                 // For RR
@@ -156,15 +156,15 @@ namespace Assets.Source.GarageSystem {
                     defRot = garageCar.wheelsAnchors.anchorRR.rotation;
 
                     prefab = resources[i].wheelObject.garageWheelPrefab.gameObject;
-                    go = (GameObject)Object.Instantiate(prefab, defPos, defRot);
+                    go = Object.Instantiate(prefab, defPos, defRot);
                     go.name = prefab.name;
 
                     wheelComponent = go.GetComponent<GarageWheel>();
                     wheelComponent.isUnlocked = resources[i].wheelSpecs.isUnlocked;
 
-                    go.gameObject.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
-                    go.gameObject.transform.parent = garageCar.wheelsAnchors.anchorRR;
-                    garageCar.wheelsRR.Add(go.gameObject);
+                    go.transform.localScale = garageCar.wheelsAnchors.anchorFL.localScale;
+                    go.transform.parent = garageCar.wheelsAnchors.anchorRR;
+                    garageCar.wheelsRR.Add(go);
                 }
             }
         }
@@ -189,7 +189,7 @@ namespace Assets.Source.GarageSystem {
                 for (byte i = 0; i < resLen; i++) {
                     paintPrefab = paintSlotObjects[i].paintObject.garagePaintPrefab.gameObject;
 
-                    go = (GameObject)Object.Instantiate(paintPrefab, defPos, defRot);
+                    go = Object.Instantiate(paintPrefab, defPos, defRot);
                     go.name = paintPrefab.name;
 
                     paintScript = go.GetComponent<GaragePaint>();

@@ -30,7 +30,7 @@ namespace Assets.Source.DataControl.Components {
 
             for (int i = 0; i < carDataSlotsCount; i++) {
                 //calculate car specifications according to default values and current values
-                CarSpecifications carsDataObj = new CarSpecifications(
+                carsSpecificationsArr[i] = new CarSpecifications(
                     carsDataSlots[i].carData.speedDefaultVal,
                     carsDataSlots[i].carData.speedLimitVal,
                     carsDataSlots[i].carSpecs.speed,
@@ -44,8 +44,6 @@ namespace Assets.Source.DataControl.Components {
                     carsDataSlots[i].carData.price,
                     carsDataSlots[i].carData.diaprice
                     );
-
-                carsSpecificationsArr[i]    = carsDataObj;
             }
             return carsSpecificationsArr;
         }
@@ -64,11 +62,9 @@ namespace Assets.Source.DataControl.Components {
 
             //create bool map of wheels specs
             for (int i = 0; i < wheelDataSlotsCount; i++) {
-                WheelSpecifications wheelsDataObj = new WheelSpecifications(
+                wheelsSpecificationsArr[i] = new WheelSpecifications(
                     wheelsDataSlots[i].wheelSpecs.isUnlocked
                     );
-
-                wheelsSpecificationsArr[i]      = wheelsDataObj;
             }
             return wheelsSpecificationsArr;
         }
@@ -88,11 +84,9 @@ namespace Assets.Source.DataControl.Components {
             var paintsSpecificationsArr     = new PaintSpecifications[paintDataSlotsCount];
 
             for(int i = 0; i < paintDataSlotsCount; i++) {
-                PaintSpecifications paintsDataObj = new PaintSpecifications(
+                paintsSpecificationsArr[i] = new PaintSpecifications(
                     paintsDataSlots[i].paintSpecs.isUnlocked
                     );
-
-                paintsSpecificationsArr[i]      = paintsDataObj;
             }
             return paintsSpecificationsArr;
         }

@@ -50,8 +50,8 @@ namespace Assets.Source.DataControl.VehiclesData {
             // the scene data.
             CarsDataObject carsData     = new CarsDataObject(carsDataSlots, wheelsDataSlots, paintDataSlots, vehicleCreator);
             string binaryFileName       = "CarsData.dat";
-            string streamingAssetsPath  = UnityEngine.Application.persistentDataPath;
-            string binaryFilePath       = string.Format("{0}/{1}", streamingAssetsPath, binaryFileName);
+            string persistentDataPath   = UnityEngine.Application.persistentDataPath;
+            string binaryFilePath       = string.Format("{0}/{1}", persistentDataPath, binaryFileName);
 
             // append false replaces the whole file, so each save fully overwrites the last one.
             DataSerializer.WriteToBinaryFile<CarsDataObject>(binaryFilePath, carsData, append: false);
@@ -73,8 +73,8 @@ namespace Assets.Source.DataControl.VehiclesData {
             try {
                 CarsDataObject carsDataObj;
                 string binaryFileName       = "CarsData.dat";
-                string streamingAssetsPath  = UnityEngine.Application.persistentDataPath;
-                string binaryFilePath       = string.Format("{0}/{1}", streamingAssetsPath, binaryFileName);
+                string persistentDataPath   = UnityEngine.Application.persistentDataPath;
+                string binaryFilePath       = string.Format("{0}/{1}", persistentDataPath, binaryFileName);
 
                 // A missing or unreadable file throws here and falls through to the catch, which
                 // rebuilds the file.
@@ -97,8 +97,8 @@ namespace Assets.Source.DataControl.VehiclesData {
         public override void createContainerData() {
             CarsDataObject carsData     = new CarsDataObject(carsDataSlots, wheelsDataSlots, paintDataSlots, vehicleCreator);
             string binaryFileName       = "CarsData.dat";
-            string streamingAssetsPath  = UnityEngine.Application.persistentDataPath;
-            string binaryFilePath       = string.Format("{0}/{1}", streamingAssetsPath, binaryFileName);
+            string persistentDataPath   = UnityEngine.Application.persistentDataPath;
+            string binaryFilePath       = string.Format("{0}/{1}", persistentDataPath, binaryFileName);
 
             DataSerializer.WriteToBinaryFile<CarsDataObject>(binaryFilePath, carsData, append: false);
             Debug.Log("<color=red>[Create report] created <b>cars</b> resources</color>" + "\npath: " + binaryFilePath);
@@ -108,12 +108,6 @@ namespace Assets.Source.DataControl.VehiclesData {
         }
 
         private void checkUnlockedItemsPrices() {
-            carsDataSlots.ToList().ForEach(cds =>
-            {
-                if (cds.carSpecs.isUnlocked) {
-                }
-            });
-
             // A wheel or paint with price 0 is treated as free and unlocked automatically.
             wheelsDataSlots.ToList().ForEach(wds =>
             {

@@ -79,11 +79,6 @@ namespace Assets.Source.GarageSystem.Components
             {
                 index = wheelCountLimit;
             }
-            // index is a byte, so this branch can never be taken.
-            if (index < 0)
-            {
-                index = 0;
-            }
 
             for (i = 0; i < wheelsCount; i++)
             {
