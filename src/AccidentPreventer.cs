@@ -12,7 +12,7 @@ public class AccidentPreventer : MonoBehaviour {
 	public delegate void AccidentPreventerCallback(bool result);
 	public AccidentPreventerCallback OnDoneFn;
 	private bool clickyes;
-	private float continuemaxtimer = 10; // seconds
+	private float continuemaxtimer = GameData.continueTime; // seconds
 	private float continuetimer;
 	public Text continueTimertxt;
 	public Slider timerbar;

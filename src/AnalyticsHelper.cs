@@ -106,8 +106,7 @@ public class AnalyticsHelper : MonoBehaviour {
 	{		
 		// Static, like TrackGametypeSelect and TrackLocationSelect, so it can be called without an
 		// instance. The other trackers are instance methods.
-		string str = "menuprogression:initloaded";
-		OneTimeEventTrack(str);
+		OneTimeEventTrack("menuprogression:initloaded");
 	}
 
 	/// <summary>
@@ -115,8 +114,7 @@ public class AnalyticsHelper : MonoBehaviour {
 	/// </summary>
 	public void TrackMenuPlay()
 	{		
-		string str = "menuprogression:menuplayclicked";
-		OneTimeEventTrack(str);
+		OneTimeEventTrack("menuprogression:menuplayclicked");
 	}
 
 	/// <summary>
@@ -124,8 +122,7 @@ public class AnalyticsHelper : MonoBehaviour {
 	/// </summary>
 	public void TrackGaragePlay()
 	{		
-		string str = "menuprogression:garageplayclicked";
-		OneTimeEventTrack(str);
+		OneTimeEventTrack("menuprogression:garageplayclicked");
 	}
 
 	/// <summary>
@@ -133,8 +130,7 @@ public class AnalyticsHelper : MonoBehaviour {
 	/// </summary>
 	public static void TrackGametypeSelect()
 	{		
-		string str = "menuprogression:gametypechosen";
-		OneTimeEventTrack(str);
+		OneTimeEventTrack("menuprogression:gametypechosen");
 	}
 
 	/// <summary>
@@ -142,8 +138,7 @@ public class AnalyticsHelper : MonoBehaviour {
 	/// </summary>
 	public static void TrackLocationSelect()
 	{		
-		string str = "menuprogression:locationchosen";
-		OneTimeEventTrack(str);
+		OneTimeEventTrack("menuprogression:locationchosen");
 	}
 
 	

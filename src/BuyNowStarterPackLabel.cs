@@ -4,11 +4,6 @@ using I2.Loc;
 
 public class BuyNowStarterPackLabel : MonoBehaviour {
 
-    public BuyNowStarterPackLabel()
-    {
-
-    }
-
 	// Use this for initialization
 	void OnEnable () {
         // Rebuilt on each enable. Only the prefix is translated; the price text is fixed.

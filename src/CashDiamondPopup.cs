@@ -17,11 +17,6 @@ public class CashDiamondPopup : MonoBehaviour
 
 	public Text txtDiamondAmount;
 
-    public CashDiamondPopup()
-    {
-
-    }
-
 	public void SetCashGroupActive(bool active)
 	{
 		cashGroup.SetActive (active);

@@ -57,9 +57,6 @@ public class DailyRewards : MonoBehaviour
 
     void UpdateText()
     {
-        //the number to display
-        string show = (streak + 1).ToString();
-
         for (int i = 0; i < dailyRewardSlots.Length; i++)
         {
             DailyRewardSlot slot = dailyRewardSlots[i];
@@ -189,7 +186,7 @@ public class DailyRewards : MonoBehaviour
         {
             // When both amounts are positive, the diamond text and icon replace the cash ones, but
             // both amounts are still added below.
-            popuptext.text = string.Empty + diamond.ToString();
+            popuptext.text = diamond.ToString();
 
             claimDailyRewardReferences.UseDiamondIcon();
         }

@@ -37,14 +37,14 @@ public class FreeRewardsManager : MonoBehaviour
 	
 	void Start ()
 	{
-		freeclickCash.text = (200).ToString();
-		freeclickDiamonds.text = (1).ToString();
-		rewardvideoCash.text = (350).ToString();
-		rewardvideoDiamonds.text = (0).ToString();
-		facebookCash.text = (500).ToString();
-		facebookDiamonds.text = (2).ToString();
-		twitterCash.text = (500).ToString();
-		twitterDiamonds.text = (2).ToString();
+		freeclickCash.text = GameData.freeClickCash.ToString();
+		freeclickDiamonds.text = GameData.freeClickDiamonds.ToString();
+		rewardvideoCash.text = GameData.videoCash.ToString();
+		rewardvideoDiamonds.text = GameData.videoDiamonds.ToString();
+		facebookCash.text = GameData.facebookCash.ToString();
+		facebookDiamonds.text = GameData.facebookDiamonds.ToString();
+		twitterCash.text = GameData.twitterCash.ToString();
+		twitterDiamonds.text = GameData.twitterDiamonds.ToString();
 
 		fbclaimed = (PlayerPrefs.GetInt("fbclaimed",0) == 1) ? true : false;
 		twitterclaimed = (PlayerPrefs.GetInt("twitterclaimed",0) == 1) ? true : false;
@@ -59,7 +59,7 @@ public class FreeRewardsManager : MonoBehaviour
 			twittick.SetActive(true);
 		}
 
-		timelimit = TimeSpan.FromSeconds(600);
+		timelimit = TimeSpan.FromSeconds(GameData.freeClickTimer);
 		lastclick = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("lastclicktime","0")));
 	}
 	
@@ -74,9 +74,9 @@ public class FreeRewardsManager : MonoBehaviour
 		lastclick = DateTime.Now;
 		PlayerPrefs.SetString("lastclicktime", DateTime.Now.ToBinary().ToString());
 
-		ProfileDataContainer.instance.addUserCash(200);
-		ProfileDataContainer.instance.addUserDiamonds(1);
-		cashDiamondPopup.ClaimDisplay(200,1);
+		ProfileDataContainer.instance.addUserCash(GameData.freeClickCash);
+		ProfileDataContainer.instance.addUserDiamonds(GameData.freeClickDiamonds);
+		cashDiamondPopup.ClaimDisplay(GameData.freeClickCash,GameData.freeClickDiamonds);
 		ShowClaimDialog();
 
 		AnalyticsHelper.GA_CustomEvent("freerewardtrack:claimfreeclick");
@@ -90,28 +90,28 @@ public class FreeRewardsManager : MonoBehaviour
 	}
 	
 	public void ClaimFacebook(){
-		ProfileDataContainer.instance.addUserCash(500);
-		ProfileDataContainer.instance.addUserDiamonds(2);
+		ProfileDataContainer.instance.addUserCash(GameData.facebookCash);
+		ProfileDataContainer.instance.addUserDiamonds(GameData.facebookDiamonds);
 		PlayerPrefs.SetInt("fbclaimed",1);
 		fbtick.SetActive(true);
 		fbclaimed = true;
 		facebookBtn.SetActive(false);
 		Application.OpenURL("http://facebook.example/ExampleStudio/");
-		cashDiamondPopup.ClaimDisplay(500,2);
+		cashDiamondPopup.ClaimDisplay(GameData.facebookCash,GameData.facebookDiamonds);
 		ShowClaimDialog();
 
 		AnalyticsHelper.GA_CustomEvent("freerewardtrack:claimfb");
 	}
 	
 	public void ClaimTwitter(){
-		ProfileDataContainer.instance.addUserCash(500);
-		ProfileDataContainer.instance.addUserDiamonds(2);
+		ProfileDataContainer.instance.addUserCash(GameData.twitterCash);
+		ProfileDataContainer.instance.addUserDiamonds(GameData.twitterDiamonds);
 		PlayerPrefs.SetInt("twitterclaimed",1);
 		twitterclaimed = true;
 		twittick.SetActive(true);
 		twitterBtn.SetActive(false);
 		Application.OpenURL("http://twitter.example/examplestudio");
-		cashDiamondPopup.ClaimDisplay(500,2);
+		cashDiamondPopup.ClaimDisplay(GameData.twitterCash,GameData.twitterDiamonds);
 		ShowClaimDialog();
 
 		AnalyticsHelper.GA_CustomEvent("freerewardtrack:claimtwitter");
@@ -125,9 +125,9 @@ public class FreeRewardsManager : MonoBehaviour
 		if (tryingToClaimVideo && AdManager.Instance.watchedRewardAD) {
 			tryingToClaimVideo = false;
 			AdManager.Instance.watchedRewardAD = false;
-			ProfileDataContainer.instance.addUserCash(350);
-			ProfileDataContainer.instance.addUserDiamonds(0);
-			cashDiamondPopup.ClaimDisplay(350,0);
+			ProfileDataContainer.instance.addUserCash(GameData.videoCash);
+			ProfileDataContainer.instance.addUserDiamonds(GameData.videoDiamonds);
+			cashDiamondPopup.ClaimDisplay(GameData.videoCash,GameData.videoDiamonds);
 			ShowClaimDialog();
 			AnalyticsHelper.GA_CustomEvent("freerewardtrack:claimvideosuccess");
 		}

@@ -31,18 +31,18 @@ public class KilledPopup : MonoBehaviour
             // The bonus is raw driving speed times five, truncated: a speed of 20.7 gives 103,
             // shown as "+103".
             bonusTxt.GetComponent<Text>().text = "+"+ bonus.ToString();
-            var randomLocalizedrandomString = string.Empty;
+            var quote = string.Empty;
             // The integer overload excludes the maximum, so 0 to 3 picks one of the four quote
             // keys.
             var randomNumber = Random.Range(0,4);
             switch(randomNumber)
             {
-                case 0: randomLocalizedrandomString = I2.Loc.ScriptLocalization.Get("GAME/QUOTE1"); break;
-                case 1: randomLocalizedrandomString = I2.Loc.ScriptLocalization.Get("GAME/QUOTE2"); break;
-                case 2: randomLocalizedrandomString = I2.Loc.ScriptLocalization.Get("GAME/QUOTE3"); break;
-                case 3: randomLocalizedrandomString = I2.Loc.ScriptLocalization.Get("GAME/QUOTE4"); break;
+                case 0: quote = I2.Loc.ScriptLocalization.Get("GAME/QUOTE1"); break;
+                case 1: quote = I2.Loc.ScriptLocalization.Get("GAME/QUOTE2"); break;
+                case 2: quote = I2.Loc.ScriptLocalization.Get("GAME/QUOTE3"); break;
+                case 3: quote = I2.Loc.ScriptLocalization.Get("GAME/QUOTE4"); break;
             }
-            QuoteOfTheDay.GetComponent<Text>().text = randomLocalizedrandomString;
+            QuoteOfTheDay.GetComponent<Text>().text = quote;
         }
 	}
 }

@@ -22,8 +22,7 @@ public class LanguageTrack : MonoBehaviour {
 	}
 
 	void tracklang(){
-		string nLang = LocalizationManager.CurrentLanguageCode;
-		AnalyticsHelper.GA_CustomEvent("languagetrack:"+nLang);
+		AnalyticsHelper.GA_CustomEvent("languagetrack:"+LocalizationManager.CurrentLanguageCode);
 	}
 
 	void OnClick(){

@@ -12,8 +12,7 @@ public class MELRALIXProjectSetting : MonoBehaviour {
 						   		var fInstance = (MELRALIXProjectSetting)FindObjectOfType(typeof(MELRALIXProjectSetting));
 							   if(fInstance == null)
 							   {
-								   var f_lInstance = (MELRALIXProjectSetting)Resources.Load("MELRALIXProjectSetting", typeof(MELRALIXProjectSetting));
-								   fInstance = f_lInstance;
+								   fInstance = (MELRALIXProjectSetting)Resources.Load("MELRALIXProjectSetting", typeof(MELRALIXProjectSetting));
 							   }
 							
 								instance_ = fInstance;

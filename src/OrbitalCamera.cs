@@ -23,9 +23,9 @@ public class OrbitalCamera : MonoBehaviour
 		Vector3 baseVector = new Vector3(0f, 0f, 1f);
 		// Latitude is negated because a positive X angle tips the forward vector downward. This
 		// way, a positive latitude puts the camera above.
-		Quaternion quaterAzi = Quaternion.Euler(-latitude, azimuth, 0f);
+		Quaternion rotation = Quaternion.Euler(-latitude, azimuth, 0f);
 
-		Vector3 retVector = quaterAzi * baseVector;
+		Vector3 retVector = rotation * baseVector;
 		retVector = retVector * radius;
 
 		return retVector;

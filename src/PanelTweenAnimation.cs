@@ -243,9 +243,9 @@ public class PanelTweenAnimation : MonoBehaviour {
         raycastDisabled = true;
         lastTweenActivationTime = Time.realtimeSinceStartup;
         // Turns off input on all canvases that CanvasTracker lists.
-        var canvasTrackers = CanvasTracker.Instance.graphicRaycasters;
-        for (int i = 0, n = canvasTrackers.Length; i < n; i++) {
-            canvasTrackers[i].enabled = false;
+        var raycasters = CanvasTracker.Instance.graphicRaycasters;
+        for (int i = 0, n = raycasters.Length; i < n; i++) {
+            raycasters[i].enabled = false;
         }
     }
 
@@ -255,9 +255,9 @@ public class PanelTweenAnimation : MonoBehaviour {
         }
         raycastDisabled = false;
         
-        var canvasTrackers = CanvasTracker.Instance.graphicRaycasters;
-        for (int i = 0, n = canvasTrackers.Length; i < n; i++) {
-            canvasTrackers[i].enabled = true;
+        var raycasters = CanvasTracker.Instance.graphicRaycasters;
+        for (int i = 0, n = raycasters.Length; i < n; i++) {
+            raycasters[i].enabled = true;
         }
     }
 

@@ -32,10 +32,8 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		}
 	}
 
-	static IStoreController m_StoreController;
-	// The Unity Purchasing system.
-	static IExtensionProvider m_StoreExtensionProvider;
-	// The store-specific Purchasing subsystems.
+	static IStoreController m_StoreController; // The Unity Purchasing system.
+	static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
 
 	static List<string> itemIDs;
 
@@ -114,8 +112,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		try {
 			if (IsInitialized()) {
 				Product p = m_StoreController.products.WithID(id);
-				var localizedPrice = p.metadata.localizedPrice;
-				return localizedPrice.ToString();
+				return p.metadata.localizedPrice.ToString();
 			} else {
 				return "NOT AVAILABLE";
 			}

@@ -93,7 +93,7 @@ public class RewardDoubler : MonoBehaviour {
 
 				timerbar.maxValue = 1f;
 				// The bar shows the fraction left, e.g. 2.5 s left of 5 gives 0.5.
-				timerbar.value = (float)timer / (float)maxtime;
+				timerbar.value = timer / maxtime;
 			}
 		}
 	}

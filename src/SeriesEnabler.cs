@@ -62,19 +62,19 @@ public class SeriesEnabler : MonoBehaviour {
 		if (isExecuting == true) {
 		
 			// This flag is true while any wait target is still active.
-			bool areCurrentItemObjectsDisabled = false;
+			bool anyWaitTargetActive = false;
 
 			// A step with an empty wait list moves on the next frame.
 			for (int i = 0; i < currentItem.targetsWaitDisabled.Count; i++) {
 			
 				if (currentItem.targetsWaitDisabled [i].activeSelf == true) {
-					areCurrentItemObjectsDisabled = true;
+					anyWaitTargetActive = true;
 				}
 			
 			}
 			
 			// if current item obects are gone, move to next item
-			if (areCurrentItemObjectsDisabled == false) {
+			if (anyWaitTargetActive == false) {
 				// show next item
 				RunNextItem ();
 			}

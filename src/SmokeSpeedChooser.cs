@@ -4,8 +4,8 @@ public class SmokeSpeedChooser : MonoBehaviour {
 	private void SetParticleEmission(ParticleSystem ps, bool active) {
 		// The emission module is a struct handle, but setting enabled on it still changes the
 		// particle system.
-		var p = ps.emission;
-		p.enabled = active;
+		var emission = ps.emission;
+		emission.enabled = active;
 	}
 	public	ParticleSystem	pfast;
 	public	ParticleSystem	pslow;

@@ -7,10 +7,7 @@ public class StartGame : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-		int w = Screen.width;
-		int h = Screen.height;
-
-		AnalyticsHelper.GA_CustomEvent ("trackReso:" + w + "x" + h);
+		AnalyticsHelper.GA_CustomEvent ("trackReso:" + Screen.width + "x" + Screen.height);
         AnalyticsHelper.TrackGameLoad();
         loadingManager.DoLoad("garage");
 

@@ -78,13 +78,13 @@ namespace Assets.Source.UI
             // Elapsed time is cut to whole seconds. Example: 3725.8 s becomes 01:02:05.
             TimeSpan t = new TimeSpan(0, 0, 0, (int)RaceMaster.instance.elapsedTime, 0);
 
-            string answer = string.Format("{0:00}:{1:00}:{2:00}",
+            string elapsedText = string.Format("{0:00}:{1:00}:{2:00}",
                                     t.Hours,
                                     t.Minutes,
                                     t.Seconds);
 
                 AnalyticsHelper.GA_CustomEvent("gameover:timetakensec", (float)t.TotalSeconds);
-           this.timeElapsed.text = answer;
+           this.timeElapsed.text = elapsedText;
 
             // Cash per unit of each stat. Example: distance 2500 gives 250, overtake score 1000
             // gives 30, and 7.5 s of opposite-direction time gives 37.5, which rounds to 38.
@@ -127,12 +127,12 @@ namespace Assets.Source.UI
 
                 this._totalCashReward      = _totalDistanceCash + _closeOvertakesCash + _keepAboveCash + _oppositeDirCash+ _bonusCash;
                 // Analytics always receive the undoubled amounts.
-                AnalyticsHelper.GA_CustomEvent("gameover:distancecash", (float)_totalDistanceCash);
-                AnalyticsHelper.GA_CustomEvent("gameover:overtakecash", (float)_closeOvertakesCash);
-                AnalyticsHelper.GA_CustomEvent("gameover:speedcash", (float)_keepAboveCash);
-                AnalyticsHelper.GA_CustomEvent("gameover:oppositecash", (float)_oppositeDirCash);
-                AnalyticsHelper.GA_CustomEvent("gameover:bonuscash", (float)_bonusCash);
-                AnalyticsHelper.GA_CustomEvent("gameover:totalcashearned", (float)_totalCashReward);
+                AnalyticsHelper.GA_CustomEvent("gameover:distancecash", _totalDistanceCash);
+                AnalyticsHelper.GA_CustomEvent("gameover:overtakecash", _closeOvertakesCash);
+                AnalyticsHelper.GA_CustomEvent("gameover:speedcash", _keepAboveCash);
+                AnalyticsHelper.GA_CustomEvent("gameover:oppositecash", _oppositeDirCash);
+                AnalyticsHelper.GA_CustomEvent("gameover:bonuscash", _bonusCash);
+                AnalyticsHelper.GA_CustomEvent("gameover:totalcashearned", _totalCashReward);
                 if (shouldDoubleReward)
                 {
                     Debug.Log("Double");

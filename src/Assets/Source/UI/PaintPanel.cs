@@ -103,7 +103,7 @@ namespace Assets.Source.UI
                 // The slot index is narrowed to a byte, so slots past 255 would wrap.
                 index = (byte)i;
 
-                GameObject slotInstance = (GameObject)GameObject.Instantiate(this.slotButton, Vector3.zero, Quaternion.identity);
+                GameObject slotInstance = GameObject.Instantiate(this.slotButton, Vector3.zero, Quaternion.identity);
                 slotInstance.name = "PaintSlotButton";
                 slotInstance.transform.SetParent(panel.transform, false);
 

@@ -90,7 +90,7 @@ namespace Assets.Source.UI
         {
             // Displayed top speed is speedLimitVal times 2.2, for example a limit of 100 shows
             // 220.
-            txtMaxSpeedForLT.text = GarageMaster.instance.speedLimitVal * 2.2f + string.Empty;
+            txtMaxSpeedForLT.text = GarageMaster.instance.speedLimitVal * GameData.rawToRealSpeedMultiplier + string.Empty;
         }
 
         public override void initializePanel()
@@ -132,8 +132,7 @@ namespace Assets.Source.UI
             {
                 // The marker uses the same 0–100 scale as the fill, so a limit of 80 places it at
                 // 0.8, level with where a full upgrade would reach.
-                var mappedMarkerValue = garageValueMax / 100f;
-                markerSlider.value = mappedMarkerValue;
+                markerSlider.value = garageValueMax / 100f;
             }
 
             valueText.text = garageValCurrent.ToString();

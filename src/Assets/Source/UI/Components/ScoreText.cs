@@ -5,17 +5,17 @@ using Assets.Source.Utilities;
 namespace Assets.Source.UI.Components {
     [RequireComponent(typeof(UnityEngine.TextMesh))]
     public class ScoreText : CustomMono {
-        public static ScoreText _textMeshInstance = null;
+        public static ScoreText instance = null;
 
         string _text;
 
         TextMesh _textMesh;
 
         public void Awake() {
-            if (_textMeshInstance != null && _textMeshInstance != this) {
-                DestroyImmediate(_textMeshInstance.gameObject);
+            if (instance != null && instance != this) {
+                DestroyImmediate(instance.gameObject);
             }
-            _textMeshInstance = this;
+            instance = this;
             initializeCustomMono();
 
             _textMesh = GetComponent<TextMesh>();

@@ -70,9 +70,6 @@ namespace Assets.Source.UI.Master
 
         void initializeObejcts()
         {
-            if (this.panels.Count == 0)
-            {
-            }
         }
 
         void loadPanels()
@@ -88,8 +85,7 @@ namespace Assets.Source.UI.Master
         void spawnPopUpPanel(int cash, int dia)
         {
             popupPanel.SetActive(true);
-            PopUpAddCash pac = popupPanel.GetComponent<PopUpAddCash>();
-            pac.setPanelData(cash, dia);
+            popupPanel.GetComponent<PopUpAddCash>().setPanelData(cash, dia);
         }
 
         void openAddCashPanel(object val)

@@ -172,11 +172,11 @@ namespace Assets.Source.UI.Master {
             wasOpposite = RaceMaster.instance.IsOpposite;
 
             // Elapsed seconds are truncated to whole seconds; for example 3725.9 gives 01:02:05.
-            TimeSpan t1 = new TimeSpan(0, 0, 0, (int)RaceMaster.instance.elapsedTime, 0);
+            TimeSpan elapsed = new TimeSpan(0, 0, 0, (int)RaceMaster.instance.elapsedTime, 0);
 
-            string s1 = string.Format("{0:00}:{1:00}:{2:00}", t1.Hours, t1.Minutes, t1.Seconds);
-            if (timeLapseText != null && timeLapseText.text != s1)
-                timeLapseText.text = s1;
+            string elapsedText = string.Format("{0:00}:{1:00}:{2:00}", elapsed.Hours, elapsed.Minutes, elapsed.Seconds);
+            if (timeLapseText != null && timeLapseText.text != elapsedText)
+                timeLapseText.text = elapsedText;
         }
 
         private void updateGameOverScreen()
@@ -193,8 +193,7 @@ namespace Assets.Source.UI.Master {
 
                 // A stored value of 1 skips the doubler popup and grants the doubled reward
                 // directly.
-                int perma = PlayerPrefs.GetInt("permadouble", 0);
-                if (perma == 1)
+                if (PlayerPrefs.GetInt("permadouble", 0) == 1)
                 {
                     showGameOverScreen(true);
                 }else
