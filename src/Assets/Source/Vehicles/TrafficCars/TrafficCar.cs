@@ -793,8 +793,7 @@ namespace Assets.Source.Vehicles.TrafficCars
         /// </summary>
         private bool isSurroundingClearCheck()
         {
-            int boxLayerMask = Constants.COLLISION_LAYER_MASK;
-            inRange = Physics.OverlapSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_15, boxLayerMask);
+            inRange = Physics.OverlapSphere(cTransform.position, Constants.OVERLAP_SPHERE_RADIUS_15, Constants.COLLISION_LAYER_MASK);
             if (inRange.Length == 1)
             {
                 int count = inRange.ToList().Where(c => c.gameObject == cGameObject).ToList().Count;
